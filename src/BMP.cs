@@ -1,0 +1,358 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using BRIRETO.Math;
+using BRIRETO.Utility;
+using BRIRETO.Data;
+using BRIRETO.Errors;
+
+namespace BRIRETO
+{
+    /// <summary>
+    /// Image Class
+    /// </summary>
+    public sealed class BMP
+    {
+        public enum DrawWay: int {Cross, HorzVert};
+        public int THICKNESS;
+        public ArrayList mSectionList = new System.Collections.ArrayList();
+
+        public BMP(int pZ)
+        {
+        }
+        /// <summary>
+        /// Sets a pixel control
+        /// </summary>
+        public void SetPixel(ref Bitmap pBitmap, int pX, int pY, Color pColor)
+        { 
+            for(int x=-THICKNESS ;x<=THICKNESS;x++)
+            {
+                for(int y=-THICKNESS;y<=THICKNESS;y++)
+                {
+                    int iX = pX + x;
+                    int iY = pY + y;
+                    if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) continue;
+                    pBitmap.SetPixel(iX,iY,pColor);
+                }
+            }
+        }
+        /// <summary>
+        /// Sets a pixel control
+        /// </summary>
+        public void SetPixel(ref Bitmap pBitmap, int pX, int pY, Color pColor, int pThickness)
+        {
+            int pOldThickness = THICKNESS;
+
+            THICKNESS = pThickness;
+            for(int x=-THICKNESS ;x<=THICKNESS;x++)
+            {
+                for(int y=-THICKNESS;y<=THICKNESS;y++)
+                {
+                    int iX = pX + x;
+                    int iY = pY + y;
+                    if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) continue;
+                    pBitmap.SetPixel(iX,iY,pColor);
+                }
+            }
+
+            THICKNESS = pOldThickness;
+        }
+        /// <summary>
+        /// Checks pixel color closely: Closely only used the RED color!
+        /// </summary>
+        public bool IsPixelClose(ref Bitmap pBitmap, int pX, int pY, Color pColor0)
+        {
+            bool pClose = false;
+
+            try
+            {
+                Color pColor1 = pBitmap.GetPixel(pX, pY);
+                if (pColor1 == Color.Red)
+                {
+                    pClose = true;
+                }
+            }
+            catch (Exception e)
+            {
+                String msg = e.Message;
+            }
+            return pClose;
+        }
+        /// <summary>
+        /// Extends the line to both bitmap edges through the point. A point off the bitmap draws
+        /// nothing.
+        /// </summary>
+        public void SetHorizontalLine (ref Bitmap pBitmap, int pX, int pY, Color pColor)
+        { // Given the init value
+            int x0=pX;
+            int y0=pY;
+            int x1=0;
+
+            if (pX < 0 || pY < 0 || pX >= pBitmap.Width || pY >= pBitmap.Height) return;
+
+            while (x0 >=0 && y0 >= 0 && x0 < pBitmap.Width)
+            {   // Go Left
+                x1--;
+                x0 = pX+x1;
+                SetPixel(ref pBitmap, x0, y0, pColor);
+            }
+
+            SetPixel(ref pBitmap, pX, pY, pColor);
+
+            while (x0 >=0 && y0 >= 0 && x0 < pBitmap.Width)
+            {  // To Right
+                x1++;
+                x0 = pX+x1;
+                SetPixel(ref pBitmap, x0, y0, pColor);
+            }
+        }
+        public bool IsHorizontalLineClose (ref Bitmap pBitmap, int pX, int pY, Color pColor)
+        { // Given the init value
+            int x0=pX;
+            int y0=pY;
+            int x1=0;
+
+            if (pX < 0 || pY < 0 || pX >= pBitmap.Width || pY >= pBitmap.Height) return false;
+
+            while (x0 >=0 && y0 >= 0 && x0 < pBitmap.Width)
+            { if (IsPixelClose(ref pBitmap, x0, y0, pColor)) return true;	// Go Left
+                x1--;
+                x0 = pX+x1;
+            }
+
+            if (IsPixelClose(ref pBitmap, pX, pY, pColor)) return true;
+
+            while (x0 >=0 && y0 >= 0 && x0 < pBitmap.Width)
+            {   if (IsPixelClose(ref pBitmap, x0, y0, pColor)) return true;	// To Right
+                x1++;
+                x0 = pX+x1;
+            }
+
+            return false;
+        }
+        public void SetVerticalLine (ref Bitmap pBitmap, int pX, int pY, Color pColor)
+        {
+            int x0=pX;
+            int y0=pY;
+            int y1=0;
+
+            if (pX < 0 || pY < 0 || pX >= pBitmap.Width || pY >= pBitmap.Height) return;
+
+            while (x0 >=0 && y0 >= 0 && y0 < pBitmap.Height)
+            {   //Go Up
+                y1--;
+                y0 = pY+y1;
+                SetPixel(ref pBitmap, x0, y0, pColor);
+            }
+
+            SetPixel(ref pBitmap, pX, pY, pColor);
+
+            while (x0 >=0 && y0 >=0 && y0 < pBitmap.Height)
+            {   // Down
+                y1++;
+                y0 = pY+y1;
+                SetPixel(ref pBitmap, x0, y0, pColor);
+            }
+        }
+        public bool IsVerticalLineClose (ref Bitmap pBitmap, int pX, int pY, Color pColor)
+        {
+            int x0=pX;
+            int y0=pY;
+            int y1=0;
+
+            if (pX < 0 || pY < 0 || pX >= pBitmap.Width || pY >= pBitmap.Height) return false;
+
+            while (x0 >=0 && y0 >= 0 && y0 < pBitmap.Height)
+            {   //Go Up
+                if (IsPixelClose(ref pBitmap, x0, y0, pColor)) return true;
+                y1--;
+                y0 = pY+y1;
+            }
+
+            if (IsPixelClose(ref pBitmap, pX, pY, pColor)) return true;
+
+            while (x0 >=0 && y0 >=0 && y0 < pBitmap.Height)
+            {   // Down
+                if (IsPixelClose(ref pBitmap, x0, y0, pColor)) return true;
+                y1++;
+                y0 = pY+y1;
+            }
+
+            return false;
+        }
+        /// <summary>
+        /// Draws a box outline in the given colour. On a box wider than tall, the top and bottom
+        /// lines are set 7 px inside the box once the height is over 7, and the bottom line also
+        /// needs a width over 9. Tall boxes are treated the same way on the left and right. Any
+        /// side that reaches a pixel off the bitmap stops the whole drawing there.
+        /// </summary>
+        public void SetSquare (ref Bitmap pBitmap, int pX0, int pY0, int pX1, int pY1, Color pColor)
+        { // Draw a square around the coordinates
+            int pWidth = (pX1 - pX0) + 1;
+            int pHeight = (pY1 - pY0) + 1;
+            int x = 0;
+            int y = 0;
+            int iX = 0;
+            int iY = 0;
+
+            Color pOldPen = Color.Black;
+
+            if (pHeight < pWidth && pHeight > 7) y = 7; else y = 0;
+            for (x = 0; x < pWidth; x++)
+            {   // Top Square
+                iX = pX0 + x;
+                iY = pY0 + y;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+
+            if (pWidth < pHeight && pWidth > 7) x = 7; else x = 0;
+            for (y = 0; y < pHeight; y++)
+            { // Left Square
+                iX = pX0 + x;
+                iY = pY0 + y;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+
+            if (pHeight < pWidth && pHeight > 7 && pWidth > 9) y = pHeight-7; else y = pHeight-1;
+            for (x = 0; x < pWidth; x++)
+            { // Bottom Square
+                iX = pX0 + x;
+                iY = pY0 + y;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+
+            if (pWidth < pHeight && pWidth > 7 && pHeight > 9) x = pWidth - 7; else x = pWidth-1;
+            for (y = 0; y < pHeight; y++)
+            { // Right Square
+                iX = pX0 + x;
+                iY = pY0 + y;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+        }
+        public void SetSquare (ref Bitmap pBitmap, int pX0, int pY0, int pX1, int pY1)
+        { // Draw a square around the coordinates
+            int pWidth = (pX1 - pX0) + 1;
+            int pHeight = (pY1 - pY0) + 1;
+
+            DrawSquare(ref pBitmap, pX0, pY0, pWidth, pHeight);
+        }
+        /// <summary>
+        /// Draws the outline in red, one pixel wide, without using THICKNESS. As with the coloured
+        /// version, hitting the bitmap edge ends the drawing.
+        /// </summary>
+        private void DrawSquare (ref Bitmap pBitmap, int pX0, int pY0, int pWidth, int pHeight)
+        { // Draw a square around the coordinates
+            Color pColor = Color.Red;
+            int x = 0;
+            int y = 0;
+            int iX = 0;
+            int iY = 0;
+
+            Color pOldPen = Color.Black;
+            for (x = 0; x < pWidth; x++)
+            {   // Top Square
+                iX = pX0 + x;
+                iY = pY0;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+            for (y = 0; y < pHeight; y++)
+            { // Left Square
+                iX = pX0;
+                iY = pY0 + y;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+
+            for (x = 0; x < pWidth; x++)
+            { // Bottom Square
+                iX = pX0 + x;
+                iY = pY0 + pHeight - 1;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+            for (y = 0; y < pHeight; y++)
+            { // Right Square
+                iX = pX0 + pWidth - 1;
+                iY = pY0 + y;
+                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
+                pOldPen = pBitmap.GetPixel(iX, iY);
+                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
+            }
+        }
+
+        // ---- Section Stuff ----------------
+        public class BoxSectionSort : IComparer
+        {
+            /// <summary>
+            /// Sorts by the first draw point, X descending and then Y descending. It throws if
+            /// DrawArray is null.
+            /// </summary>
+            public int Compare(Object x, Object y)
+            {
+                int X1, Y1, X2, Y2;
+                X1 =((BoxSection)x).DrawArray[0].X;
+                Y1 =((BoxSection)x).DrawArray[0].Y;
+                X2 =((BoxSection)y).DrawArray[0].X;
+                Y2 =((BoxSection)y).DrawArray[0].Y;
+
+                if (X1 > X2) return -1;
+                if (X1 < X2) return 1;
+                if (Y1 > Y2) return -1;
+                if (Y1 < Y2) return 1;
+                return 0;
+            }
+        }
+        public class BoxSection
+        { // Hold
+            public Point[] DrawArray = null;
+            public DrawWay Drawing = DrawWay.Cross;
+            public int Size;
+            public int X0;
+            public int X1;
+            public int Y0;
+            public int Y1;
+            public int i;
+            public int j;
+        }
+        private BoxSection GetBoxSection(int pSize, int pX0, int pX1, int pY0, int pY1)
+        {
+            BoxSection pBoxSection = new BoxSection();
+            pBoxSection.Size = pSize;
+            pBoxSection.X0 = pX0;
+            pBoxSection.X1 = pX1;
+            pBoxSection.Y0 = pY0;
+            pBoxSection.Y1 = pY1;
+            return pBoxSection;
+        }
+        private bool IsBoxSectionDefined(Point pPoint)
+        {
+            bool bVal = false;
+
+            foreach (BoxSection pBoxSection in this.mSectionList)
+            {
+                if (bVal = IsBoxSectionDefined(pBoxSection, pPoint)) break;
+            }
+            return bVal;
+        }
+        /// <summary>
+        /// Inclusive bounds on both axes.
+        /// </summary>
+        private bool IsBoxSectionDefined(BoxSection pBoxSection, Point pPoint)
+        {
+            if (pPoint.X >= pBoxSection.X0 && pPoint.X <= pBoxSection.X1 && pPoint.Y >= pBoxSection.Y0 && pPoint.Y <= pBoxSection.Y1) return true; else return false;
+        }
+        // ---- End of Section Stuff ---------
+    }
+}

@@ -1,0 +1,358 @@
+using System;
+using System.Data;
+using System.Xml.Serialization;
+using System.Collections;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+namespace BRIRETO
+{
+    /// <summary>
+    /// description : An example of back propagation neural network
+    /// exception   : N/A
+    /// </summary>
+    public sealed class BPN : Network
+    {
+        public BPN
+            (
+                int pZ,
+                int pTotalInputNodes,
+                int pTotalHiddenLayers,
+                int pTotalHiddenNodesPerLayer,
+                int pTotalOutputNodes,
+                double pBiasValue,
+                int pNetworkType
+            )
+        {
+            try
+            {
+                // Construction goes ahead only when pZ equals the current day of the month times
+                // the current month number; otherwise a RegistrationException is thrown.
+                if (pZ != (DateTime.Now.Day)
+                           * (DateTime.Now.Month))
+                {
+                    throw new RegistrationException("FINET is not registered");
+                }
+                INVALID = false;
+
+                BPN_Create
+                    (
+                        pTotalInputNodes,
+                        pTotalHiddenLayers,
+                        pTotalHiddenNodesPerLayer,
+                        pTotalOutputNodes,
+                        pBiasValue,
+                        pNetworkType
+                    );
+            }
+            catch (RegistrationException)
+            {
+                // Only RegistrationException is caught here; exceptions from BPN_Create propagate
+                // as thrown.
+                throw new RegistrationException("invalid registration codes");
+            }
+        }
+
+        /// <summary>
+        /// Builds the network from an XML file. Row 0 holds the network parameters in its
+        /// NodeLinkList field, and each later row holds one node, in layer order.
+        /// </summary>
+        public BPN(int pZ, string XMLFileName)
+        {
+            try
+            {
+                if (pZ != (DateTime.Now.Day)
+                          * (DateTime.Now.Month))
+                {
+                    throw new RegistrationException("FINET is not registered");
+                }
+                INVALID = false;
+
+                LY mLY = null;
+                ArrayList mList = new ArrayList();
+                ND mND = null;
+                DataRow mRow;
+                DataTable mTable = new DataTable(mNetworkTableName);
+                DataColumn[] mColumns = SetDataColumnNames(mNetworkTableName);
+                mTable.Columns.AddRange(mColumns);
+
+                DataSet mDataSet = new DataSet(mNetworkTableName);
+                mDataSet.Tables.Add(mTable);
+                // File, parse and index exceptions are not caught and reach the caller.
+                mDataSet.ReadXml(XMLFileName);
+
+                mRow = mTable.Rows[0];
+                int.Parse(mRow["NodeType"].ToString());
+                string mRecord = mRow["NodeLinkList"].ToString();
+                int x = -1;
+                // The parameters are slash-terminated and read in this fixed order, so the file
+                // must list them the same way.
+                int TotalInputNodes = int.Parse(GetNetworkParameter(ref x, mRecord));
+                int TotalHiddenLayers = int.Parse(GetNetworkParameter(ref x, mRecord));
+                int TotalHiddenNodesPerLayer = int.Parse(GetNetworkParameter(ref x, mRecord));
+                int TotalOutputNodes = int.Parse(GetNetworkParameter(ref x, mRecord));
+                double BiasValue = double.Parse(GetNetworkParameter(ref x, mRecord));
+                int pNetworkType = int.Parse(GetNetworkParameter(ref x, mRecord));
+
+                // Node rows start after the parameter row.
+                x = 1;
+                BPN_Create
+                    (TotalInputNodes,
+                    TotalHiddenLayers,
+                    TotalHiddenNodesPerLayer,
+                    TotalOutputNodes,
+                    BiasValue,
+                    pNetworkType
+                      );
+
+                int y;
+                for (int mLayerIndex = 0; mLayerIndex < mLayerList.Count; mLayerIndex++)
+                {
+                    mLY = (LY)mLayerList[mLayerIndex];
+                    mList = mLY.NodeList;
+
+                    for (y = 0; y < mList.Count; y++)
+                    {
+                        mND = (ND)mList[y];
+                        // The file must hold one row per node, or Rows[x] throws
+                        // IndexOutOfRangeException. Rows are matched by position, not by any ID.
+                        mRow = mTable.Rows[x];
+
+                        mND.NodeType = int.Parse(mRow["NodeType"].ToString());
+                        mND.ExpandLinkWeightList(mRow["NodeLinkList"].ToString());
+
+                        x++;
+                    }
+                }
+            }
+            catch (RegistrationException)
+            {
+                throw new RegistrationException("invalid registration codes");
+            }
+        }
+
+        /// <summary>
+        /// Returns the field after pStartIndex and moves pStartIndex onto its closing slash. With
+        /// "3/2/4/" and an index of -1, the first call returns "3" and leaves the index at 1. A
+        /// field with no closing slash makes Substring throw.
+        /// </summary>
+        public string GetNetworkParameter(ref int pStartIndex, string pRecord)
+        {
+            string X = "";
+            int y = 0;
+            pStartIndex += 1;
+            y = pRecord.IndexOf("/", pStartIndex);
+            X = pRecord.Substring(pStartIndex, y - pStartIndex);
+            pStartIndex = y;
+            return X;
+        }
+        /// <summary>
+        /// Layer 0 holds the inputs, layers 1 to pTotalHiddenLayers the hidden nodes, and the last
+        /// layer the outputs, giving pTotalHiddenLayers + 2 layers. The third ND argument equals
+        /// the node count of the layer before.
+        /// </summary>
+        public void BPN_Create
+            (
+                int pTotalInputNodes,
+                int pTotalHiddenLayers,
+                int pTotalHiddenNodesPerLayer,
+                int pTotalOutputNodes,
+                double pBiasValue,
+                int pNetworkType
+            )
+        {
+            if (INVALID) return;
+            ArrayList mList = new ArrayList();
+            bool mFirst = true;
+            int mLayerNumber = 0;
+            int mTotalPreviousNodes = 0;
+
+            mTotalInputNodes = pTotalInputNodes;
+            mTotalOutputNodes = pTotalOutputNodes;
+            mTotalHiddenLayers = pTotalHiddenLayers;
+            mTotalHiddenNodesPerLayer = pTotalHiddenNodesPerLayer;
+            mBiasValue = pBiasValue;
+            mNetworkType = pNetworkType;
+            // Reset before any ND is created, so each network built here starts from the same
+            // value.
+            ND.nID = 0;
+
+            for (int x = 0; x < mTotalInputNodes; x++)
+            {
+                mInputNodeList.Add(new ND(mLayerNumber, 1, 0));
+            }
+
+            mLayerList.Add(new LY(mLayerNumber));
+            ((LY)mLayerList[mLayerNumber]).NodeList = mInputNodeList;
+            mLayerNumber++;
+            for (int x = 0; x < mTotalHiddenLayers; x++)
+            {
+                mLayerList.Add(new LY(mLayerNumber));
+                mList = ((LY)mLayerList[mLayerNumber]).NodeList;
+                for (int y = 0; y < mTotalHiddenNodesPerLayer; y++)
+                {
+                    // The first hidden layer follows the inputs; every later hidden layer follows
+                    // a hidden layer of pTotalHiddenNodesPerLayer nodes.
+                    if (mFirst)
+                    {
+                        mTotalPreviousNodes = mTotalInputNodes;
+                    }
+                    else
+                    {
+                        mTotalPreviousNodes = mTotalHiddenNodesPerLayer;
+                    }
+                    mList.Add(new ND(mLayerNumber, 2, mTotalPreviousNodes));
+                }
+                mFirst = false;
+                ((LY)mLayerList[mLayerNumber]).NodeList = mList;
+                mLayerNumber++;
+            }
+
+            mLayerList.Add(new LY(mLayerNumber));
+            for (int x = 0; x < mTotalOutputNodes; x++)
+            {
+                // Output nodes get pTotalHiddenNodesPerLayer as their third argument, the size of
+                // the last hidden layer.
+                mOutputNodeList.Add(new ND(mLayerNumber, 3, mTotalHiddenNodesPerLayer));
+            }
+            ((LY)mLayerList[mLayerNumber]).NodeList = mOutputNodeList;
+        }
+
+        /// <summary>
+        /// Layer 0 values are not computed here and must be set before the call. Link k of a node
+        /// is paired with node k of the layer before.
+        /// </summary>
+        public void ForwardPropagateInputPattern()
+        {
+            ArrayList mList;
+            ArrayList mPreviousNodeList;
+            ArrayList mLinks;
+
+            int TotalLayer = mLayerList.Count;
+            int TotalNode = 0;
+            int TotalLink = 0;
+            int mLayer = 0;
+            int mNode = 0;
+            int mLink = 0;
+            double mSum = 0;
+
+            for (mLayer = 1; mLayer < TotalLayer; mLayer++)
+            {
+                LY mPreviousLayer = (LY)mLayerList[(mLayer - 1)];
+                mPreviousNodeList = mPreviousLayer.NodeList;
+
+                LY mLY = (LY)mLayerList[mLayer];
+                mList = mLY.NodeList;
+                TotalNode = mList.Count;
+                for (mNode = 0; mNode < TotalNode; mNode++)
+                {
+                    ND mND = (ND)mList[mNode];
+                    mLinks = mND.LinkList;
+                    TotalLink = mLinks.Count;
+                    mSum = 0;
+                    for (mLink = 0; mLink < TotalLink; mLink++)
+                    {
+                        ND mPreviousND = (ND)mPreviousNodeList[mLink];
+                        LK mLK = (LK)mND.LinkList[mLink];
+                        mSum += (mPreviousND.NodeValue) * (mLK.LinkWeight);
+                    }
+                    // Logistic activation: a sum of 0 gives 0.5, and large positive or negative
+                    // sums approach 1 or 0.
+                    mND.NodeValue = (1 / (1 + (Math.Exp(-1 * mSum))));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Every OutputError is computed before any weight changes, so the error terms use the
+        /// weights from before this call.
+        /// </summary>
+        public void BackPropagate()
+        {
+            ArrayList mList,    // contains the ND (node) objects of the current layer
+                mPreviousNodeList,  // contains the ND (node) objects of the previous layer
+                mLinks;    // contains the LK (link) objects of the current node
+
+            LY mLY,     // i-th layer to be processed
+                mPreviousLayer; // (i-1)th layer that is processed prior to the i-th layer
+
+            LK mLK;     // link between node, and weight object
+            ND mND,   //current node
+                mPreviousND, // node of a previous layer that is connected to the current node
+                mOutputND;
+
+            double mValue = 0,
+                mSum = 0;
+
+            int mNodeIndex,
+                mLinkIndex,
+                mLayerIndex,
+                mListIndex;
+
+            mNetworkError = 0;
+
+            for (mLayerIndex = 0; mLayerIndex < mOutputNodeList.Count; mLayerIndex++)
+            {
+                mOutputND = (ND)mOutputNodeList[mLayerIndex];
+                mValue = mOutputND.TargetValue - mOutputND.NodeValue;
+                // With a target of 1 and an output of 0.8, this gives 0.2 * 0.8 * 0.2 = 0.032.
+                mOutputND.OutputError = mValue * mOutputND.NodeValue * (1 - mOutputND.NodeValue);
+                mNetworkError += (0.5 * UT.Square(mValue));
+                mTotalNetworkError += mNetworkError;
+            }
+
+            // Stops at layer 2, which sets the errors of layer 1; layer 0 never gets an
+            // OutputError because no update reads it.
+            for (mLayerIndex = (mLayerList.Count - 1); mLayerIndex > 1; mLayerIndex--)
+            {
+                mPreviousLayer = (LY)mLayerList[(mLayerIndex - 1)];
+                mPreviousNodeList = mPreviousLayer.NodeList;
+                mLY = (LY)mLayerList[mLayerIndex];
+                mList = mLY.NodeList;
+
+                for (mNodeIndex = 0; mNodeIndex < mPreviousNodeList.Count; mNodeIndex++)
+                {
+                    mPreviousND = (ND)mPreviousNodeList[mNodeIndex];
+                    mSum = 0;
+
+                    mValue = (mPreviousND.NodeValue)
+                        * (1 - mPreviousND.NodeValue);
+
+                    for (mListIndex = 0; mListIndex < mList.Count; mListIndex++)
+                    {
+                        mND = (ND)mList[mListIndex];
+                        mLinks = mND.LinkList;
+                        // The link at mNodeIndex is the one from mPreviousND, following the same
+                        // pairing as the forward pass.
+                        mLK = (LK)mLinks[mNodeIndex];
+                        mSum += (mLK.LinkWeight * mND.OutputError);
+                    }
+                    mPreviousND.OutputError = mValue * mSum;
+                }
+            }
+
+            // Goes down to layer 1, so the links coming from the inputs are updated too.
+            for (mLayerIndex = (mLayerList.Count - 1); mLayerIndex > 0; mLayerIndex--)
+            {
+                mPreviousLayer = (LY)mLayerList[(mLayerIndex - 1)];
+                mPreviousNodeList = mPreviousLayer.NodeList;
+                mLY = (LY)mLayerList[mLayerIndex];
+                mList = mLY.NodeList;
+                for (mListIndex = 0; mListIndex < mList.Count; mListIndex++)
+                {
+                    mND = (ND)mList[mListIndex];
+                    mLinks = mND.LinkList;
+                    for (mLinkIndex = 0; mLinkIndex < mLinks.Count; mLinkIndex++)
+                    {
+                        mLK = (LK)mLinks[mLinkIndex];
+                        mPreviousND = (ND)mPreviousNodeList[mLinkIndex];
+                        // Each weight moves by the learning rate times this node's error times the
+                        // value of the node it reads from.
+                        mLK.LinkWeight += mLearningRate * mND.OutputError * mPreviousND.NodeValue;
+                    }
+                }
+            }
+        }
+    }
+}

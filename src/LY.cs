@@ -1,0 +1,21 @@
+using System.Collections;
+
+namespace BRIRETO
+{
+	/// <summary>
+	/// Holds one layer's nodes; saving walks these lists in order.
+	/// </summary>
+	public class LY
+	{
+		private ArrayList mNodeList = new ArrayList();
+		private int mLayerNumber;
+
+		public LY(int lLayerNumber)
+		{
+			mLayerNumber = lLayerNumber;
+		}
+
+		public ArrayList NodeList{get{ return mNodeList;}set{mNodeList=value;}}
+
+	}
+}
