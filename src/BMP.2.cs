@@ -6,7 +6,7 @@ using System.IO;
 
 namespace BRIRETO
 {
-    public sealed class BMP : IDisposable
+    public sealed partial class BMP : IDisposable
     {
         /// <summary>
         /// Construction throws unless pZ equals today's day times month, e.g. 12 on 3 June (3 * 6 =

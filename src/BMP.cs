@@ -1,25 +1,19 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using BRIRETO.Math;
 using BRIRETO.Utility;
-using BRIRETO.Data;
-using BRIRETO.Errors;
+using static BRIRETO.Errors;
 
 namespace BRIRETO
 {
     /// <summary>
     /// Image Class
     /// </summary>
-    public sealed class BMP
+    public sealed partial class BMP
     {
         public enum DrawWay: int {Cross, HorzVert};
-        public int THICKNESS;
         public ArrayList mSectionList = new System.Collections.ArrayList();
 
-        public BMP(int pZ)
-        {
-        }
         /// <summary>
         /// Sets a pixel control
         /// </summary>
@@ -179,70 +173,6 @@ namespace BRIRETO
             }
 
             return false;
-        }
-        /// <summary>
-        /// Draws a box outline in the given colour. On a box wider than tall, the top and bottom
-        /// lines are set 7 px inside the box once the height is over 7, and the bottom line also
-        /// needs a width over 9. Tall boxes are treated the same way on the left and right. Any
-        /// side that reaches a pixel off the bitmap stops the whole drawing there.
-        /// </summary>
-        public void SetSquare (ref Bitmap pBitmap, int pX0, int pY0, int pX1, int pY1, Color pColor)
-        { // Draw a square around the coordinates
-            int pWidth = (pX1 - pX0) + 1;
-            int pHeight = (pY1 - pY0) + 1;
-            int x = 0;
-            int y = 0;
-            int iX = 0;
-            int iY = 0;
-
-            Color pOldPen = Color.Black;
-
-            if (pHeight < pWidth && pHeight > 7) y = 7; else y = 0;
-            for (x = 0; x < pWidth; x++)
-            {   // Top Square
-                iX = pX0 + x;
-                iY = pY0 + y;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-
-            if (pWidth < pHeight && pWidth > 7) x = 7; else x = 0;
-            for (y = 0; y < pHeight; y++)
-            { // Left Square
-                iX = pX0 + x;
-                iY = pY0 + y;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-
-            if (pHeight < pWidth && pHeight > 7 && pWidth > 9) y = pHeight-7; else y = pHeight-1;
-            for (x = 0; x < pWidth; x++)
-            { // Bottom Square
-                iX = pX0 + x;
-                iY = pY0 + y;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-
-            if (pWidth < pHeight && pWidth > 7 && pHeight > 9) x = pWidth - 7; else x = pWidth-1;
-            for (y = 0; y < pHeight; y++)
-            { // Right Square
-                iX = pX0 + x;
-                iY = pY0 + y;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-        }
-        public void SetSquare (ref Bitmap pBitmap, int pX0, int pY0, int pX1, int pY1)
-        { // Draw a square around the coordinates
-            int pWidth = (pX1 - pX0) + 1;
-            int pHeight = (pY1 - pY0) + 1;
-
-            DrawSquare(ref pBitmap, pX0, pY0, pWidth, pHeight);
         }
         /// <summary>
         /// Draws the outline in red, one pixel wide, without using THICKNESS. As with the coloured

@@ -1980,7 +1980,7 @@ namespace BRIRETO
 
                 minWidth = FindNarrow(RS);
 
-                if (RS.Orientation == (int)SearchBarOrientation.Horizontal&&
+                if (RS.Orientation == (int)Segment.Orientation.Zero&&
                     !RS.Deleted )
                 {
                     for (j = 0; j < SG.BarList.Count; j++)
@@ -1991,7 +1991,7 @@ namespace BRIRETO
                         if (FITEM.Black==true || 
                             MITEM.Black == false )
                         {
-                            if (RS1.Orientation == (int)SearchBarOrientation.Horizontal)
+                            if (RS1.Orientation == (int)Segment.Orientation.Zero)
                             {
                                 RS1.Count = 0;
                                 RS1.BarCount = 0;
@@ -2002,7 +2002,7 @@ namespace BRIRETO
                         // The candidate is appended only when RS ends in a bar, so bars and spaces
                         // keep alternating across the join.
                         if (AITEM.Black &&
-                            RS1.Orientation == (int)SearchBarOrientation.Horizontal &&
+                            RS1.Orientation == (int)Segment.Orientation.Zero &&
                             RS1.Deleted == false)		
                         {
                             counter1 = FindNarrow(RS1);
@@ -2094,7 +2094,7 @@ namespace BRIRETO
 
                 minWidth = FindNarrow(RS);
 
-                if (RS.Orientation == (int)SearchBarOrientation.Vertical &&
+                if (RS.Orientation == (int)Segment.Orientation.Ninety &&
                     !RS.Deleted )
                 {
                     for (j = 0; j < SG.BarList.Count; j++)
@@ -2105,7 +2105,7 @@ namespace BRIRETO
 
                         if ((FITEM.Black==true) || (MITEM.Black == false))
                         {
-                            if (RS1.Orientation == (int)SearchBarOrientation.Vertical)
+                            if (RS1.Orientation == (int)Segment.Orientation.Ninety)
                             {
                                 RS1.Count = 0;
                                 RS1.BarCount = 0;
@@ -2116,7 +2116,7 @@ namespace BRIRETO
 
 
                         if (AITEM.Black == true &&
-                            RS1.Orientation == (int)SearchBarOrientation.Vertical &&
+                            RS1.Orientation == (int)Segment.Orientation.Ninety &&
                             RS1.Deleted == false )
                         {
                             counter1 = FindNarrow(RS1);

@@ -1,5 +1,4 @@
 using System;
-using BRIRETO.Sample;
 
 namespace BRIRETO
 {
@@ -262,7 +261,7 @@ namespace BRIRETO
                     pElement.ElementReset();
                 }
             }
-            else if (pElement.MergeStatus == Page.Element_Merge_Status.UnMerged)
+            else if (pElement.MergeStatus == Page.Element_Merge_Status.Normal)
             {
                 if (pElement.CodeItem.Disjoint)
                 {

@@ -7,7 +7,7 @@ namespace BRIRETO
 	/// writes for each item.
 	/// </summary>
 	[Serializable()]
-	public sealed class MapItem
+	public sealed partial class MapItem
 	{
 		public int			CodeValue;
 		public string		CodeChar			= "";

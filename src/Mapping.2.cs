@@ -2,8 +2,7 @@ using System.Collections;
 using System.Windows.Forms;
 using BRIRETO;
 using BRIRETO.Utility;
-using BRIRETO.Errors;
-using BRIRETO.Configuration;
+using static BRIRETO.Errors;
 
 namespace BRIRETO
 {
@@ -12,7 +11,7 @@ namespace BRIRETO
     /// output Layer (target) currently 60 (digits, upper case letters, lower case letters, special characters, spaces)
     /// it uses a list of mapitems that are user defined via GUI interface (shared across all neural networks)
     /// </summary>
-    public sealed class MapItem
+    public sealed partial class MapItem
     {
         /// <summary>
         /// Where a piece of the character sits in its cell: top, bottom, or neither.
@@ -20,14 +19,6 @@ namespace BRIRETO
         public enum MapLocation {Top, Bottom, None};
 
         public bool MyZone;
-        /// <summary>
-        /// ZoneA to ZoneC mark which height bands the character normally fills. Page uses them to
-        /// settle case for characters where HasTwin is set.
-        /// </summary>
-        public bool ZoneA;
-        public bool ZoneB;
-        public bool ZoneC;
-        public bool HasTwin;
 
         public int MyIndex;
         public int Val;
@@ -53,7 +44,7 @@ namespace BRIRETO
     /// to properly identify the 2 characters and pass the character onto the parent before
     /// it is turned into an ASCII character.
     /// </summary>
-    public sealed class Mapping
+    public sealed partial class Mapping
     {
         public bool mDebug = true;
         /// <summary>

@@ -9,7 +9,7 @@ namespace BRIRETO
 	/// <summary>
 	/// Mapping
 	/// </summary>
-	public sealed class Mapping
+	public sealed partial class Mapping
 	{
 		/// <summary>
 		/// Callers pass LanguageType and CaseType as they stand; this class never reads them.

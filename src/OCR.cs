@@ -756,7 +756,7 @@ namespace BRIRETO
 
                 // The OCR listview needs product 0 or 2; the barcode branch is loaded without any
                 // product check.
-                if (OCRType == OCRTypes.OCR)
+                if (OCRType == OCRTypes.Text)
                 {
 
                     if (!Verify(0))
@@ -814,7 +814,7 @@ namespace BRIRETO
 
 				// Applies only to barcode mode; in OCR mode this returns without touching the
 				// list.
-				if (OCRType==OCRTypes.OCR)
+				if (OCRType==OCRTypes.Text)
 				{
 					return;
 				}
@@ -979,7 +979,7 @@ namespace BRIRETO
                 // Progress
                 mProgress = 0;
 
-                if (OCRType == OCRTypes.OCR)
+                if (OCRType == OCRTypes.Text)
                 {
 
                     // Process Text
@@ -2469,7 +2469,7 @@ namespace BRIRETO
 		public override string ToString()
 		{
 
-            if (OCRType == OCRTypes.OCR)
+            if (OCRType == OCRTypes.Text)
             {
 
                 // OCR text is returned when product 0 or 2 verifies, or when mChez is set.
@@ -2517,7 +2517,7 @@ namespace BRIRETO
 			get
 			{
 
-                if (OCRType == OCRTypes.OCR)
+                if (OCRType == OCRTypes.Text)
                 {
 
                     if (Verify(0) || mChez)
@@ -2582,7 +2582,7 @@ namespace BRIRETO
 
                 string msg;
 
-                if (OCRType == OCRTypes.OCR)
+                if (OCRType == OCRTypes.Text)
                 {
 
                     msg = msg = "This Demo of the OCR.Net Component will \r\ndisplay the processed text results to a readonly window. " +

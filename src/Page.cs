@@ -3,11 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Diagnostics;
 using BRIRETO;
-using BRIRETO.Math;
-using BRIRETO.Configuration;
-using BRIRETO.FormAdded;
-using BRIRETO.Errors;
-using BRIRETO.Data;
+using static BRIRETO.Errors;
 
 namespace BRIRETO
 {

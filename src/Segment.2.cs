@@ -3,15 +3,14 @@ using System.Windows.Forms;
 using System.Collections;
 using BRIRETO;
 using BRIRETO.Utility;
-using BRIRETO.Errors;
-using BRIRETO.Configuration;
+using static BRIRETO.Errors;
 
 namespace BRIRETO
 {
     /// <summary>
     /// Segment Class
     /// </summary>
-    public sealed class Segment
+    public sealed partial class Segment
     {
         #region PUBLIC MEMBERS
 
@@ -24,7 +23,6 @@ namespace BRIRETO
 
         private bool mDebug;
         private bool mIgnoreContents;
-        private Hashtable mHashTable;
         private int mMarginBottom;
         private int mMarginLeft;
         private int mMarginRight;
@@ -58,12 +56,6 @@ namespace BRIRETO
         #region PUBLIC
 
         public bool IgnoreContents {set {this.mIgnoreContents = value;}}
-        /// <summary>
-        /// These setters have no getters. The hash table is stored here but is not passed to the
-        /// page in this file.
-        /// </summary>
-        public Hashtable HashList {set {this.mHashTable = value;}}
-        public bool SetDebug {set {this.mDebug = value;}}
         public Mapping Mapping {set {this.mMapping = value;}}
         public int MarginBottom {set {this.mMarginBottom = value;}}
         public int MarginLeft {set {this.mMarginLeft = value;}}

@@ -4,14 +4,14 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
-using BRIRETO.Errors;
+using static BRIRETO.Errors;
 
 namespace BRIRETO
 {
 	/// <summary>
 	/// Summary description for Segment.
 	/// </summary>
-	public sealed class Segment
+	public sealed partial class Segment
 	{
 		/** This dataset contains the results of the function get_all_bars_dynamic_scanhorizontal() */
 
@@ -3901,6 +3901,10 @@ namespace BRIRETO
 			get
 			{
 				return mHashTable;
+			}
+			set
+			{
+				mHashTable = value;
 			}
 		}
 

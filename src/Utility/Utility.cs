@@ -1,7 +1,5 @@
 using System.Management;
-using BRIRETO.Errors;
-using BRIRETO.Data;
-using BRIRETO.Math;
+using static BRIRETO.Errors;
 
 namespace BRIRETO.Utility
 {

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using BRIRETO;
+using Xunit;
+
+namespace BRIRETO.Tests
+{
+	public class MappingTests
+	{
+		[Fact]
+		public void SavedMapReadsBackEqual()
+		{
+			Mapping map = new Mapping(3);
+			for (int i = 0; i < 3; i++)
+			{
+				MapItem item = (MapItem)map.MapList[i];
+				item.CodeValue = 65 + i;
+				item.CodeChar = ((char)(65 + i)).ToString();
+				item.CodeDescription = "Letter " + item.CodeChar;
+			}
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".map");
+			try
+			{
+				new MappingSerialize().SaveToFile(map, file);
+				Mapping read = new MappingSerialize().ReadFromFile(file);
+
+				Assert.Equal(3, read.MapList.Count);
+				MapItem second = (MapItem)read.MapList[1];
+				Assert.Equal("B", second.CodeChar);
+				Assert.Equal(1, second.TargetOutput);
+				Assert.Equal("066 : Letter B", second.ToString());
+				Assert.Same(map.MapList[1], map.GetMapItem(66));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+	}
+}
