@@ -282,11 +282,12 @@ namespace BRIRETO
                     throw new Errors.GF_BitmapException("The image file " + pBitmapImageFile.Trim() + " doesnt exist.");
                 }
 
-                // The file is converted to the standard format before use.
+                // The file is converted to the standard format before use. A file already in that
+                // format comes back as the same Bitmap, which must stay undisposed.
                 Bitmap lOriginal = new Bitmap(pBitmapImageFile);
                 Bitmap lBitmap = ToStandardBitmap(lOriginal);
 
-                lOriginal.Dispose();
+                if (lBitmap != lOriginal) { lOriginal.Dispose(); }
 
                 return lBitmap;
             }
