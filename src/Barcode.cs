@@ -195,8 +195,8 @@ namespace BRIRETO
         /// <summary>
         /// Decodes each row as Codabar. Rows are split into blocks of eight items, and the first
         /// item of each block is skipped, so each character gets the seven items after it. An
-        /// element at least twice the row's narrowest width counts as wide and writes its bit
-        /// twice.
+        /// element at least twice the narrowest width of the characters' elements counts as wide
+        /// and writes its bit twice.
         /// </summary>
         public void Process_Codabar()
         {
@@ -246,9 +246,16 @@ namespace BRIRETO
 
                         }
 
-                        // FindNarrow takes the smallest width in the whole row, skipped items
-                        // included.
-                        int counter = FindNarrow(RS);
+                        // The narrowest width is taken from the symbol's own elements; the
+                        // skipped items, such as the row's leading space, are left out.
+                        int counter = -1;
+                        foreach (RowStatisticBar.Character C in RS.Characters)
+                        {
+                            foreach (RowStatisticBar.CharacterItem S in C.CharacterItems)
+                            {
+                                if (counter < 0 || S.Width < counter) { counter = S.Width; }
+                            }
+                        }
 
                         bits    =   "";
                         int t   =   RS.Characters.Count;

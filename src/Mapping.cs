@@ -53,6 +53,13 @@ namespace BRIRETO
 
 		public void SetComboBox(ComboBox pList)
 		{
+			mLength = mMapList.Count;
+			pList.Items.Clear();
+
+			for (int x = 0; x < mLength; x++)
+			{
+				pList.Items.Add((MapItem)mMapList[x]);
+			}
 		}
 
 		public void SetListView(ListView pList)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using BRIRETO;
+using System.Windows.Forms;
 using Xunit;
 
 namespace BRIRETO.Tests
@@ -35,6 +36,21 @@ namespace BRIRETO.Tests
 			{
 				File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void SetComboBoxShowsOneEntryPerItem()
+		{
+			Mapping map = new Mapping(3);
+			((MapItem)map.MapList[1]).CodeValue = 66;
+			((MapItem)map.MapList[1]).CodeDescription = "B";
+			ComboBox box = new ComboBox();
+			box.Items.Add("old");
+
+			map.SetComboBox(box);
+
+			Assert.Equal(3, box.Items.Count);
+			Assert.Equal("066 : B", box.Items[1].ToString());
 		}
 	}
 }
