@@ -21,7 +21,8 @@ namespace Example
 			if (args.Length >= 3 && args[0] == "text")
 			{
 				OCR ocr = new OCR();
-				ocr.DefaultFolder = args[1];
+				// A full path: MONO_IOMAP maps the backslash that OCR joins the folder with only in full paths.
+				ocr.DefaultFolder = Path.GetFullPath(args[1]);
 				ocr.BitmapImageFile = args[2];
 				ocr.Process();
 				Console.WriteLine("Count: " + ocr.Count);
