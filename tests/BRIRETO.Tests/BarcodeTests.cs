@@ -1,10 +1,49 @@
 using System;
+using System.Windows.Forms;
 using Xunit;
 
 namespace BRIRETO.Tests
 {
 	public class BarcodeTests
 	{
+		[Theory]
+		[InlineData(BarcodeTypes.Code39, "code39-check.png", true, "CODE39")]
+		[InlineData(BarcodeTypes.Code39Extended, "code39ext.png", false, "Code39 ext")]
+		[InlineData(BarcodeTypes.Code128A, "code128a.png", true, "ABC123")]
+		[InlineData(BarcodeTypes.Code128B, "code128b.png", true, "Hello128")]
+		[InlineData(BarcodeTypes.Code128C, "code128c.png", true, "12345678")]
+		[InlineData(BarcodeTypes.Code93, "code93.png", true, "CODE93")]
+		[InlineData(BarcodeTypes.EAN_13, "ean13.png", true, "590123412345")]
+		[InlineData(BarcodeTypes.UPC_A, "upca.png", true, "03600029145")]
+		[InlineData(BarcodeTypes.Interleaved2of5, "i2of5-check.png", true, "123456789")]
+		[InlineData(BarcodeTypes.Standard2of5, "s2of5-check.png", true, "12345")]
+		public void ReadsEachBarcodeTypeAsTheDemoPicture(BarcodeTypes pType, string pFile, bool pCheckSum, string pValue)
+		{
+			OCR ocr = Demo.ReadBarcode(pType, pFile, pCheckSum);
+
+			Assert.Equal(ocr.DemoMessage, ocr.Text);
+			Demo.AssertShows(pValue, ocr.DemoResults);
+		}
+
+		[Theory]
+		[InlineData(BarcodeTypes.Code39, "code39-check.png", "CODE39W")]
+		[InlineData(BarcodeTypes.Code93, "code93.png", "CODE93PV")]
+		[InlineData(BarcodeTypes.Code128B, "code128b.png", "Hello128t")]
+		[InlineData(BarcodeTypes.Interleaved2of5, "i2of5-check.png", "1234567895")]
+		public void CheckCharactersStayInTheValueWhenCheckSumIsOff(BarcodeTypes pType, string pFile, string pValue)
+		{
+			Demo.AssertShows(pValue, Demo.ReadBarcode(pType, pFile, false).DemoResults);
+		}
+
+		[Theory]
+		[InlineData(BarcodeTypes.Code39, "code39.png")]
+		[InlineData(BarcodeTypes.Interleaved2of5, "i2of5.png")]
+		[InlineData(BarcodeTypes.Standard2of5, "s2of5.png")]
+		public void SymbolWithoutItsCheckCharacterGivesNoValueWhenCheckSumIsOn(BarcodeTypes pType, string pFile)
+		{
+			Assert.Equal(1, Demo.ReadBarcode(pType, pFile, true).DemoResults.Width);
+		}
+
 		[Fact]
 		public void CodabarWithTwoPixelNarrowBarsReadsItsValue()
 		{
