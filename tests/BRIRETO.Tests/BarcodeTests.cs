@@ -52,5 +52,58 @@ namespace BRIRETO.Tests
 			Assert.Equal(ocr.DemoMessage, ocr.Text);
 			Demo.AssertShows("A40156B", ocr.DemoResults);
 		}
+	
+		private static OCR Two()
+		{
+			return Demo.Barcode(BarcodeTypes.Code39, "code39-two.png", false);
+		}
+
+		[Fact]
+		public void RegionLimitsTheNextRead()
+		{
+			OCR ocr = Two();
+			ocr.SetRegion(0, 0, 140, 90);
+			ocr.Process();
+
+			Demo.AssertShows("UP", ocr.DemoResults);
+			Exception error = Assert.Throws<Errors.GF_LoadException>(() => ocr.SetRegion(200, 0, 10, 10));
+			Assert.Contains("Invalid Region parameters", error.Message);
+		}
+
+		[Fact]
+		public void ListViewShowsOneDemoRowPerBarcode()
+		{
+			OCR ocr = Two();
+			ocr.Process();
+			ListView list = new ListView();
+			ocr.SetListView(list);
+
+			Assert.Equal(2, list.Items.Count);
+			foreach (ListViewItem row in list.Items)
+			{
+				Assert.Equal("*DEMO*", row.SubItems[1].Text);
+				Assert.Equal("0", row.SubItems[2].Text);
+				Assert.Equal("0", row.SubItems[7].Text);
+			}
+			Assert.Equal("20", list.Items[0].SubItems[4].Text);
+			Assert.Equal("40", list.Items[0].SubItems[5].Text);
+
+			ListView gated = new ListView();
+			gated.Items.Add("untouched");
+			ocr.SetListView2(gated);
+			ocr.Statistics = true;
+			Assert.Equal("untouched", gated.Items[0].Text);
+			Assert.False(ocr.Statistics);
+		}
+
+		[Fact]
+		public void MaximumHeightLeavesTallerBarsOut()
+		{
+			OCR ocr = Two();
+			ocr.MaximumHeight = 30;
+			ocr.Process();
+
+			Assert.Equal(1, ocr.DemoResults.Width);
+		}
 	}
 }

@@ -29,15 +29,21 @@ namespace BRIRETO.Tests
 		}
 
 		/// <summary>
-		/// Reads one of the barcode files in the tests' barcodes folder.
+		/// An OCR set to read one of the barcode files in the tests' barcodes folder.
 		/// </summary>
-		public static OCR ReadBarcode(BarcodeTypes pType, string pFile, bool pCheckSum)
+		public static OCR Barcode(BarcodeTypes pType, string pFile, bool pCheckSum)
 		{
 			OCR ocr = new OCR();
 			ocr.OCRType = OCRTypes.Barcode;
 			ocr.BarcodeType = pType;
 			ocr.CheckSum = pCheckSum;
 			ocr.BitmapImageFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "barcodes", pFile);
+			return ocr;
+		}
+
+		public static OCR ReadBarcode(BarcodeTypes pType, string pFile, bool pCheckSum)
+		{
+			OCR ocr = Barcode(pType, pFile, pCheckSum);
 			ocr.Process();
 			return ocr;
 		}

@@ -52,5 +52,31 @@ namespace BRIRETO.Tests
 			Assert.Equal(3, box.Items.Count);
 			Assert.Equal("066 : B", box.Items[1].ToString());
 		}
+	
+		[Fact]
+		public void ListViewAndListBoxShowOneEntryPerItem()
+		{
+			Mapping map = new Mapping(2);
+			((MapItem)map.MapList[1]).CodeValue = 66;
+			((MapItem)map.MapList[1]).CodeChar = "B";
+			((MapItem)map.MapList[1]).CodeDescription = "Letter B";
+			ListView view = new ListView();
+			CheckedListBox box = new CheckedListBox();
+
+			map.SetListView(view);
+			map.SetListBox(box);
+
+			Assert.Equal(2, view.Items.Count);
+			Assert.Equal("Letter B", view.Items[1].SubItems[1].Text);
+			Assert.Equal(2, box.Items.Count);
+			Assert.Equal("001 066 B", box.Items[1]);
+		}
+
+		[Fact]
+		public void MissingMapFileCannotBeRead()
+		{
+			Exception error = Assert.Throws<Exception>(() => new MappingSerialize().ReadFromFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".map")));
+			Assert.Equal("Unable to read mapping file", error.Message);
+		}
 	}
 }
