@@ -8,27 +8,63 @@ namespace BRIRETO.Tests
 {
 	public class BitmapTests
 	{
-		[Fact]
-		public void ArgbPngFileStaysUsableForSetRegion()
+		private static string Png(PixelFormat pFormat)
 		{
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
-			using (Bitmap bitmap = new Bitmap(40, 30, PixelFormat.Format32bppArgb))
+			using (Bitmap bitmap = new Bitmap(40, 30, pFormat))
 			{
 				bitmap.SetResolution(96, 96);
 				bitmap.Save(file, ImageFormat.Png);
 			}
-			try
-			{
-				OCR ocr = new OCR();
-				ocr.BitmapImageFile = file;
-				ocr.SetRegion(5, 5, 20, 10);
+			return file;
+		}
 
-				Assert.Equal(new Size(20, 10), ocr.BitmapImage.Size);
-			}
-			finally
+		[Fact]
+		public void ArgbPngFileStaysUsableForSetRegion()
+		{
+			string file = Png(PixelFormat.Format32bppArgb);
+			OCR ocr = new OCR();
+			ocr.BitmapImageFile = file;
+			ocr.SetRegion(5, 5, 20, 10);
+
+			Assert.Equal(new Size(20, 10), ocr.BitmapImage.Size);
+			File.Delete(file);
+		}
+
+		[Fact]
+		public void FilesAndBitmapsBecomeArgbAndMissingFilesAreNamed()
+		{
+			BMP bmp = new BMP(Demo.Z);
+			string file = Png(PixelFormat.Format24bppRgb);
+			Bitmap read = bmp.SetBitmapFile(file);
+			Assert.Equal(PixelFormat.Format32bppArgb, read.PixelFormat);
+			Assert.Equal(new Size(40, 30), read.Size);
+			File.Delete(file);
+
+			Exception missing = Assert.Throws<Errors.GF_BitmapException>(() => bmp.SetBitmapFile(file));
+			Assert.Contains("doesnt exist", missing.Message);
+			Exception region = Assert.Throws<Errors.GF_LoadException>(() => bmp.SetBitmapRegion(read, 0, 0, 41, 10));
+			Assert.Contains("Invalid Region parameters", region.Message);
+			Assert.Equal(new Size(1, 1), bmp.GetDemoBitmap(" ").Size);
+		}
+
+		[Fact]
+		public void SquaresAndSampleColoursPaintInPlace()
+		{
+			BMP bmp = new BMP(Demo.Z);
+			Bitmap bitmap = new Bitmap(30, 30);
+			using (Graphics g = Graphics.FromImage(bitmap))
 			{
-				File.Delete(file);
+				g.Clear(Color.White);
 			}
+			bmp.THICKNESS = 1;
+			bmp.SetSquare(ref bitmap, 2, 2, 20, 20);
+
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(3, 10).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(4, 10).ToArgb());
+			Assert.Same(bitmap, bmp.SetSampleColor(bitmap, 0, 0, 29, 29));
+			Assert.Equal(Color.LightBlue.ToArgb(), bitmap.GetPixel(10, 10).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(2, 10).ToArgb());
 		}
 	}
 }
