@@ -3,6 +3,9 @@ using System.Drawing;
 using System.IO;
 using Xunit;
 
+// Mono's GDI+ and Windows Forms are not safe to use from several test threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BRIRETO.Tests
 {
 	/// <summary>
