@@ -174,54 +174,6 @@ namespace BRIRETO
 
             return false;
         }
-        /// <summary>
-        /// Draws the outline in red, one pixel wide, without using THICKNESS. As with the coloured
-        /// version, hitting the bitmap edge ends the drawing.
-        /// </summary>
-        private void DrawSquare (ref Bitmap pBitmap, int pX0, int pY0, int pWidth, int pHeight)
-        { // Draw a square around the coordinates
-            Color pColor = Color.Red;
-            int x = 0;
-            int y = 0;
-            int iX = 0;
-            int iY = 0;
-
-            Color pOldPen = Color.Black;
-            for (x = 0; x < pWidth; x++)
-            {   // Top Square
-                iX = pX0 + x;
-                iY = pY0;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-            for (y = 0; y < pHeight; y++)
-            { // Left Square
-                iX = pX0;
-                iY = pY0 + y;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-
-            for (x = 0; x < pWidth; x++)
-            { // Bottom Square
-                iX = pX0 + x;
-                iY = pY0 + pHeight - 1;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-            for (y = 0; y < pHeight; y++)
-            { // Right Square
-                iX = pX0 + pWidth - 1;
-                iY = pY0 + y;
-                if (iX < 0 || iY < 0 || iX >= pBitmap.Width || iY >= pBitmap.Height) return;
-                pOldPen = pBitmap.GetPixel(iX, iY);
-                if (pOldPen == pColor) continue; else pBitmap.SetPixel(iX ,iY, pColor);
-            }
-        }
-
         // ---- Section Stuff ----------------
         public class BoxSectionSort : IComparer
         {
