@@ -128,6 +128,14 @@ namespace BRIRETO
             }
 		}
 
+        public char ErrorCharacter
+		{
+            set
+            {
+                mErrorCharacter = value;
+            }
+		}
+
         /// <summary>
         /// Chooses the starting Code 128 set, the Code 39 extended pass, whether the EAN-13 system
         /// digit is included, and interleaved handling in AssignCharacter_2of5.

@@ -1117,10 +1117,11 @@ namespace BRIRETO
 
                 // Merge Repeated Codes
                 BC.MergeBarcodes();
-				// Type and checksum are copied to BC before decoding, because BC does not read
-				// them from this class.
+				// Type, checksum and error character are copied to BC before decoding, because BC
+				// does not read them from this class.
 				BC.BarcodeType = BarcodeType;
 				BC.CheckSum = CheckSum;
+				BC.ErrorCharacter = ErrorCharacter;
 
 				// Choice
 				switch (BarcodeType)

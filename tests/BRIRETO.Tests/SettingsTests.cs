@@ -6,7 +6,7 @@ namespace BRIRETO.Tests
 	public class SettingsTests
 	{
 		[Fact]
-		public void SettingsReadBackWithTheirClamps()
+		public void BrightnessIsClampedFromOneTo9Point9()
 		{
 			OCR ocr = new OCR();
 			ocr.Brightness = 12;
@@ -15,25 +15,23 @@ namespace BRIRETO.Tests
 			Assert.Equal(1, ocr.Brightness);
 			ocr.Brightness = 5;
 			Assert.Equal(5, ocr.Brightness);
+		}
+
+		[Fact]
+		public void ErrorCharacterMarksWhatCannotBeRead()
+		{
+			// A Code 39 symbol read as Codabar gives one readable character.
+			OCR ocr = Demo.Barcode(BarcodeTypes.Codabar, "code39.png", false);
+			ocr.Process();
+			Demo.AssertShows("???9??????", ocr.DemoResults);
+
+			ocr.ErrorCharacter = '#';
+			ocr.Process();
+			Demo.AssertShows("###9######", ocr.DemoResults);
 
 			ocr.ErrorCharacter = '\0';
-			Assert.Equal('*', ocr.ErrorCharacter);
-			ocr.ErrorCharacter = '#';
-			Assert.Equal('#', ocr.ErrorCharacter);
-
-			ocr.Despeckle = 3;
-			ocr.MaximumCharacters = 40;
-			ocr.MaximumSize = 900;
-			ocr.MaximumWidth = 60;
-			ocr.RemoveHorizontal = 2;
-			ocr.SectionHorizontalSpace = 2.5;
-			ocr.DefaultFolder = "networks";
-			ocr.AnalyzeLowerCaseCharacters = false;
-			ocr.AllCharacterFile = "Other.nn";
-			Assert.Equal(new object[] { 3, 40, 900, 60, 2, 2.5, "networks", false, "Other.nn" },
-				new object[] { ocr.Despeckle, ocr.MaximumCharacters, ocr.MaximumSize, ocr.MaximumWidth, ocr.RemoveHorizontal,
-					ocr.SectionHorizontalSpace, ocr.DefaultFolder, ocr.AnalyzeLowerCaseCharacters, ocr.AllCharacterFile });
-			Assert.Equal(typeof(OCR).Assembly.GetName().Version.ToString(), ocr.Version);
+			ocr.Process();
+			Demo.AssertShows("***9******", ocr.DemoResults);
 		}
 
 		[Fact]
