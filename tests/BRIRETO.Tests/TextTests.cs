@@ -64,6 +64,18 @@ namespace BRIRETO.Tests
 		}
 
 		[Fact]
+		public void AbortedBackgroundReadEndsQuietly()
+		{
+			OCR ocr = Ocr(mNetworks.Folder, "HELLO WORLD 2026 HELLO WORLD 2026");
+			Thread thread = ocr.Process_Start();
+			ocr.Process_Abort(thread);
+
+			Assert.True(thread.Join(TimeSpan.FromSeconds(30)));
+			Assert.False(ocr.ThreadError);
+			Assert.Equal(100, ocr.Progress);
+		}
+
+		[Fact]
 		public void BackgroundReadWithoutNetworkFilesReportsTheError()
 		{
 			OCR ocr = Ocr(EmptyFolder(), "HELLO");
