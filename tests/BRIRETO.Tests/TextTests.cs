@@ -117,6 +117,7 @@ namespace BRIRETO.Tests
 			h.Checked = false;
 			ocr.SetCharacterSet(list);
 
+			string[] samples = Example.Trainer.Samples('H');
 			foreach (string set in new[] { "UpperCase", "LowerCase", "Numeric", "Special", "All" })
 			{
 				string file = Path.Combine(folder, set + "Characters");
@@ -125,7 +126,7 @@ namespace BRIRETO.Tests
 					Assert.Equal(item.CodeValue == 'H', item.Disable);
 				}
 				Engine engine = new Engine(Demo.Z, file + ".nn", file + ".map");
-				foreach (string sample in Example.Trainer.Samples('H'))
+				foreach (string sample in samples)
 				{
 					engine.NN.InputOneBitPatternToNetwork(sample);
 					engine.NN.ForwardPropagateInputPattern();
