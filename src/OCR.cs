@@ -912,11 +912,11 @@ namespace BRIRETO
 				throw new Errors.GF_LoadException("OCR is not registered. ");
 
 			}
-			finally
 			{
 
-				// The flags map as follows. QuickVerify false with Verify true gives 1. Both false
-				// gives 0. QuickVerify true gives -1.
+				// Reached only when the checks above pass, because the catch always throws; a
+				// refusal leaves mChez as it was. The flags map as follows. QuickVerify false
+				// with Verify true gives 1. Both false gives 0. QuickVerify true gives -1.
 				if (!b1 && b2)
 				{
 

@@ -30,6 +30,7 @@ namespace BRIRETO.Tests
 			{
 				Exception error = Assert.Throws<Errors.GF_LoadException>(() => ocr.Chez(form, Demo.Z));
 				Assert.Contains("OCR is not registered.", error.Message);
+				Assert.Equal(ocr.DemoMessage, ocr.Text);
 			}
 			Assert.Throws<AutoScaleImage.GF_RegistrationException>(() => new AutoScaleImage(Demo.Z + 1));
 		}
