@@ -21,8 +21,7 @@ namespace BRIRETO.Tests
 		public void ErrorCharacterMarksWhatCannotBeRead()
 		{
 			// A Code 39 symbol read as Codabar gives one readable character.
-			OCR ocr = Demo.Barcode(BarcodeTypes.Codabar, "code39.png", false);
-			ocr.Process();
+			OCR ocr = Demo.ReadBarcode(BarcodeTypes.Codabar, "code39.png", false);
 			Demo.AssertShows("???9??????", ocr.DemoResults);
 
 			ocr.ErrorCharacter = '#';
