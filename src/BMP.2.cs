@@ -65,8 +65,8 @@ namespace BRIRETO
 
         /// <summary>
         /// Returns the raw pixel bytes and passes the row stride back through pStride so that
-        /// callers can index rows. The byte count assumes 4 bytes per pixel, e.g. 10x5 gives 200
-        /// bytes.
+        /// callers can index rows. The bits are read as 32bpp ARGB whatever the bitmap's format, so
+        /// the byte count is 4 bytes per pixel, e.g. 10x5 gives 200 bytes.
         /// </summary>
         public Byte[] ToByteArray(Bitmap pBitmap, ref Int32 pStride)
         {
@@ -74,7 +74,7 @@ namespace BRIRETO
             {
 
                 Rectangle lARectangle = new Rectangle(0, 0, pBitmap.Width, pBitmap.Height);
-                BitmapData lBitmapData = pBitmap.LockBits(lARectangle, ImageLockMode.ReadWrite, pBitmap.PixelFormat);
+                BitmapData lBitmapData = pBitmap.LockBits(lARectangle, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
                 IntPtr lScan0 = lBitmapData.Scan0;
 
@@ -370,8 +370,10 @@ namespace BRIRETO
                 lGraphics = Graphics.FromImage(lBitmap);
 
                 // The white fill is needed because a new ARGB bitmap starts fully transparent.
-                lGraphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, lWidth, lHeight));
-                lGraphics.DrawString(lText, lFont, new SolidBrush(Color.Black), 0, 0);
+                lGraphics.FillRectangle(Brushes.White, new Rectangle(0, 0, lWidth, lHeight));
+                lGraphics.DrawString(lText, lFont, Brushes.Black, 0, 0);
+                lGraphics.Dispose();
+                lFont.Dispose();
 
                 return lBitmap;
             }

@@ -52,7 +52,7 @@ namespace BRIRETO
             THICKNESS = pOldThickness;
         }
         /// <summary>
-        /// Checks pixel color closely: Closely only used the RED color!
+        /// Checks whether the pixel has the given color, compared by ARGB value.
         /// </summary>
         public bool IsPixelClose(ref Bitmap pBitmap, int pX, int pY, Color pColor0)
         {
@@ -61,7 +61,7 @@ namespace BRIRETO
             try
             {
                 Color pColor1 = pBitmap.GetPixel(pX, pY);
-                if (pColor1 == Color.Red)
+                if (pColor1.ToArgb() == pColor0.ToArgb())
                 {
                     pClose = true;
                 }
@@ -93,6 +93,7 @@ namespace BRIRETO
 
             SetPixel(ref pBitmap, pX, pY, pColor);
 
+            x0 = pX; x1 = 0;
             while (x0 >=0 && y0 >= 0 && x0 < pBitmap.Width)
             {  // To Right
                 x1++;
@@ -116,6 +117,7 @@ namespace BRIRETO
 
             if (IsPixelClose(ref pBitmap, pX, pY, pColor)) return true;
 
+            x0 = pX; x1 = 0;
             while (x0 >=0 && y0 >= 0 && x0 < pBitmap.Width)
             {   if (IsPixelClose(ref pBitmap, x0, y0, pColor)) return true;	// To Right
                 x1++;
@@ -141,6 +143,7 @@ namespace BRIRETO
 
             SetPixel(ref pBitmap, pX, pY, pColor);
 
+            y0 = pY; y1 = 0;
             while (x0 >=0 && y0 >=0 && y0 < pBitmap.Height)
             {   // Down
                 y1++;
@@ -165,6 +168,7 @@ namespace BRIRETO
 
             if (IsPixelClose(ref pBitmap, pX, pY, pColor)) return true;
 
+            y0 = pY; y1 = 0;
             while (x0 >=0 && y0 >=0 && y0 < pBitmap.Height)
             {   // Down
                 if (IsPixelClose(ref pBitmap, x0, y0, pColor)) return true;

@@ -149,27 +149,27 @@ namespace BRIRETO
                 // rewraps it.
                 if (pFileName.Length > 0 && File.Exists(pFileName))
                 {
-                    FileStream fs = new FileStream(pFileName, FileMode.Open, FileAccess.Read);
-                    if (mPictureBox.SizeMode != PictureBoxSizeMode.AutoSize)
+                    //  The FileStream is closed when the block ends, also when FromStream throws;
+                    //  the image read from it is copied first, while the stream is still open.
+                    using (FileStream fs = new FileStream(pFileName, FileMode.Open, FileAccess.Read))
                     {
-                        // AutoSize makes the control resize to the loaded image, so control
-                        // coordinates match current-bitmap pixels at 1:1.
-                        mPictureBox.SizeMode = PictureBoxSizeMode.AutoSize;
+                        if (mPictureBox.SizeMode != PictureBoxSizeMode.AutoSize)
+                        {
+                            // AutoSize makes the control resize to the loaded image, so control
+                            // coordinates match current-bitmap pixels at 1:1.
+                            mPictureBox.SizeMode = PictureBoxSizeMode.AutoSize;
+                        }
+
+                        mPictureBox.Image = System.Drawing.Image.FromStream(fs);
+
+                        //  Assign theTag property of the picturebox to the file name so that
+                        //  we can use it later when saving our image
+                        mPictureBox.Tag = pFileName;
+
+                        //  Assign the original bitmap array to the original pictuire
+                        //  loaded from the file, Load PictureBox1 with mCurrentBitmap
+                        mOriginalBitmap = new Bitmap(mPictureBox.Image);
                     }
-
-                    mPictureBox.Image = System.Drawing.Image.FromStream(fs);
-
-                    //  close FileStream object - this releases the fileStream from the Backcolor
-                    //  of the PictureBox until the user loads another picture or releases the picturebox
-                    fs.Close();
-
-                    //  Assign theTag property of the picturebox to the file name so that
-                    //  we can use it later when saving our image
-                    mPictureBox.Tag = pFileName;
-
-                    //  Assign the original bitmap array to the original pictuire
-                    //  loaded from the file, Load PictureBox1 with mCurrentBitmap
-                    mOriginalBitmap = new Bitmap(mPictureBox.Image);
 
                     //  set current to original
                     mCurrentBitmap = mOriginalBitmap;
@@ -230,14 +230,17 @@ namespace BRIRETO
             m_OldWidth = Math.Abs((m_NewX - m_OldX));
             m_OldHeight = Math.Abs((m_NewY - m_OldY));
 
+            // The far corner moves with the origin, so a second run finds the same selection.
             if (m_NewX < m_OldX)
             {
                 m_OldX = m_NewX;
+                m_NewX = m_OldX + m_OldWidth;
             }
 
             if (m_NewY < m_OldY)
             {
                 m_OldY = m_NewY;
+                m_NewY = m_OldY + m_OldHeight;
             }
 
             // The results are cleared first, so an empty selection leaves X, Y, Width and Height

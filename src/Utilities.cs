@@ -62,8 +62,8 @@ namespace BRIRETO
 		}
 
 		/// <summary>
-		/// Redraws until the value differs from pPrevious; bounds of 0 and 0 return 0 without
-		/// drawing.
+		/// Redraws until the value differs from pPrevious, unless the range holds a single value;
+		/// bounds of 0 and 0 return 0 without drawing.
 		/// </summary>
 		public static int GetRandomInt(int pPrevious, int pLow, int pHigh)
 			//-----------------------
@@ -78,12 +78,11 @@ namespace BRIRETO
 			{
 				WorkValue = R.RandomRange(pLow, pHigh);
 			}
-			while (WorkValue == pPrevious);
+			while (WorkValue == pPrevious && pLow != pHigh);
 
 			if (pLow < 0) 
 			{
-				WorkValue = R.RandomRange(1, 2);
-				if (WorkValue == 1) 
+				if (R.RandomRange(1, 2) == 1) 
 				{
 					WorkValue *= -1;
 				}

@@ -91,6 +91,8 @@ namespace BRIRETO
 							}
 						}
 					}
+
+				if (k != pBitmap) k.Dispose();
 			}
 			catch(Exception Ex)
 			{
@@ -138,7 +140,7 @@ namespace BRIRETO
 			else
 			{
 				mPadding = mWidth % 8;
-				mStride = (mWidth + (8 - mPadding)) / 8;
+				mStride = (mWidth + (8 - mPadding) % 8) / 8;
 			}
 
 			// Multiplying by 8 and then dividing by 8 leaves mStride*mHeight, for example 2*5=10

@@ -49,6 +49,29 @@ namespace BRIRETO.Tests
 		}
 
 		[Fact]
+		public void LinesCrossTheBitmapAndFindTheColour()
+		{
+			BMP bmp = new BMP(Demo.Z);
+			Bitmap bitmap = new Bitmap(30, 30);
+			bmp.THICKNESS = 0;
+			bmp.SetHorizontalLine(ref bitmap, 10, 5, Color.Red);
+			bmp.SetVerticalLine(ref bitmap, 5, 10, Color.Blue);
+			Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(29, 5).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(5, 29).ToArgb());
+
+			Assert.True(bmp.IsHorizontalLineClose(ref bitmap, 2, 10, Color.Blue));
+			Assert.True(bmp.IsVerticalLineClose(ref bitmap, 20, 2, Color.Red));
+			Assert.False(bmp.IsVerticalLineClose(ref bitmap, 20, 2, Color.Blue));
+
+			Bitmap rgb = new Bitmap(3, 2, PixelFormat.Format24bppRgb);
+			rgb.SetPixel(2, 1, Color.FromArgb(10, 20, 30));
+			int stride = 0;
+			byte[] bytes = bmp.ToByteArray(rgb, ref stride);
+			Assert.Equal(new[] { 12, 24 }, new[] { stride, bytes.Length });
+			Assert.Equal(new byte[] { 30, 20, 10 }, new[] { bytes[20], bytes[21], bytes[22] });
+		}
+
+		[Fact]
 		public void SquaresAndSampleColoursPaintInPlace()
 		{
 			BMP bmp = new BMP(Demo.Z);

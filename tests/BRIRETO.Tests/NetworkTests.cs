@@ -137,5 +137,18 @@ namespace BRIRETO.Tests
 				Assert.Equal(((LK)node.LinkList[i]).LinkWeight, ((LK)copy.LinkList[i]).LinkWeight, 14);
 			}
 		}
+
+		[Fact]
+		public void RandomIntegersComeFromTheRange()
+		{
+			var drawn = new System.Collections.Generic.HashSet<int>();
+			for (int i = 0; i < 200; i++)
+			{
+				int value = Utilities.GetRandomInt(0, -10, 10);
+				Assert.InRange(value, -10, 10);
+				drawn.Add(value);
+			}
+			Assert.True(drawn.Count > 2);
+		}
 	}
 }

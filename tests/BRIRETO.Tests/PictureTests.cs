@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -39,6 +41,22 @@ namespace BRIRETO.Tests
 			Assert.Equal(Color.Black.ToArgb(), copy.GetPixel(10, 10).ToArgb());
 			Assert.Equal(Color.White.ToArgb(), copy.GetPixel(25, 25).ToArgb());
 			Assert.Equal(new Size(400, 200), ocr.BitmapImage.Size);
+
+			Drag(ocr.PictureBox, 110, 60, 10, 10);
+			Assert.Equal(new[] { 10, 10, 100, 50 }, new[] { ocr.PictureBox.X, ocr.PictureBox.Y, ocr.PictureBox.Width, ocr.PictureBox.Height });
+			Assert.Equal(new[] { 10, 100 }, new[] { ocr.PictureBox.X, ocr.PictureBox.Width });
+			Assert.Equal(new Size(100, 50), ocr.PictureBox.Copy().Size);
+		}
+
+		[Fact]
+		public void FilesLoadIntoThePicture()
+		{
+			Picture picture = new Picture(Demo.Z, new PictureBox());
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+			Image().Save(file, ImageFormat.Png);
+			picture.LoadPictureBox(file);
+			Assert.Equal(Color.Black.ToArgb(), picture.Image.GetPixel(25, 25).ToArgb());
+			File.Delete(file);
 		}
 
 		[Fact]
