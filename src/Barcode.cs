@@ -549,8 +549,21 @@ namespace BRIRETO
                         }
                         result = GetBarcodeValue_Code93(RS);
                         // Code 93 full-ASCII pairs use the same shift characters as Code 39
-                        // extended, so the Code 39 mapping turns a pair such as +A into a.
-                        RS.BarcodeValue = InterpretExtended_Code39(RS.BarcodeRawValue);
+                        // extended, so the Code 39 mapping turns a pair such as +A into a. Only the
+                        // shift symbols, values 43 to 46, start a pair: a plain $, /, + or % (39
+                        // to 42) stays as it is.
+                        string pair = "";
+                        RS.BarcodeValue = "";
+                        for (int i = 0; i < RS.Characters.Count; i++)
+                        {
+                            CH = (RowStatisticBar.Character)RS.Characters[i];
+                            if (CH.CharacterType != (int)CharacterTypes.DataCharacter || CH.StatusCode == 2) continue;
+                            pair = pair + CH.CharacterUnit;
+                            if (pair.Length == 1 && CH.CheckSum >= 43) continue;
+                            RS.BarcodeValue = RS.BarcodeValue + (pair.Length == 1 ? pair : InterpretExtended_Code39(pair));
+                            pair = "";
+                        }
+                        RS.BarcodeValue = RS.BarcodeValue + pair;
                     
                     }
                     catch (Exception e)
@@ -2085,6 +2098,8 @@ namespace BRIRETO
                                     }
                                     RS.Count++;
                                 }
+                                // RS now ends where the candidate ended.
+                                AITEM = (RowStatisticBar.Item)RS.Items[RS.Items.Count - 1];
                                 // Zeroing the counts and setting Deleted keeps the absorbed row
                                 // from being merged again before it is removed.
                                 RS1.BarCount = 0;
@@ -2192,6 +2207,7 @@ namespace BRIRETO
                                     }
                                     RS.Count++;
                                 }
+                                AITEM = (RowStatisticBar.Item)RS.Items[RS.Items.Count - 1];
                                 RS1.BarCount = 0;
                                 RS1.Count = 0;
                                 RS1.Deleted = true;
@@ -2903,7 +2919,7 @@ namespace BRIRETO
 
             try
             {
-                RowStatisticBar.Character CH = (RowStatisticBar.Character)RS.Characters[0];
+                RowStatisticBar.Character CH = (RowStatisticBar.Character)RS.Characters[RS.Characters.Count - 1];
 
                 if (CH.CharacterItems.Count != 3)
                 {
@@ -3333,7 +3349,8 @@ namespace BRIRETO
                 // That holds only while mCode128 keeps the order Initialize_Code128 builds.
                 CC = (Code128)mCode128[CH.CodeIndex];
 
-                if (CH.CharacterType == (int)CharacterTypes.DataCharacter)
+                // A Shift symbol is a function character; it reaches the else branch below.
+                if (CH.CharacterType == (int)CharacterTypes.DataCharacter || CH.ActionType == (int)ActionTypes.Shift)
                 {
 
                     if (CH.StatusCode == 2)
@@ -3386,7 +3403,7 @@ namespace BRIRETO
                     }
                     else
                     {
-                        if (CH.ActionValue == (int)ActionTypes.Shift)
+                        if (CH.ActionType == (int)ActionTypes.Shift)
                         {
                             shift = true;
                             shiftSet = CH.CharacterSet2;
@@ -3621,7 +3638,7 @@ namespace BRIRETO
             mCode128.Add(new Code128(4, "10010001100", (char)ASCII.DollarSign, (char)ASCII.DollarSign, 4));
             mCode128.Add(new Code128(5, "10001001100", (char)ASCII.PercentSign, (char)ASCII.PercentSign, 5));
             mCode128.Add(new Code128(6, "10011001000", (char)ASCII.Ampersand, (char)ASCII.Ampersand, 6));
-            mCode128.Add(new Code128(7, "10011000100", (char)ASCII.Apostrophe, (char)ASCII.Apostrophe, 7));
+            mCode128.Add(new Code128(7, "10011000100", (char)ASCII.SingleQuote, (char)ASCII.SingleQuote, 7));
             mCode128.Add(new Code128(8, "10001100100", (char)ASCII.LeftParenthesis, (char)ASCII.LeftParenthesis, 8));
             mCode128.Add(new Code128(9, "11001001000", (char)ASCII.RightParenthesis, (char)ASCII.RightParenthesis, 9));
             mCode128.Add(new Code128(10, "11001000100", (char)ASCII.Astericks, (char)ASCII.Astericks, 10));
@@ -3629,7 +3646,7 @@ namespace BRIRETO
             mCode128.Add(new Code128(12, "10110011100", (char)ASCII.Comma,  (char)ASCII.Comma, 12));
             mCode128.Add(new Code128(13, "10011011100", (char)ASCII.Dash,  (char)ASCII.Dash, 13));
             mCode128.Add(new Code128(14, "10011001110", (char)ASCII.Period,  (char)ASCII.Period, 14));
-            mCode128.Add(new Code128(15, "10111001100", (char)ASCII.BackwardSlash,  (char)ASCII.BackwardSlash, 15));
+            mCode128.Add(new Code128(15, "10111001100", (char)ASCII.ForwardSlash,  (char)ASCII.ForwardSlash, 15));
             mCode128.Add(new Code128(16, "10011101100",  (char)ASCII.Number_0, (char)ASCII.Number_0, 16));
             mCode128.Add(new Code128(17, "10011100110",  (char)ASCII.Number_1, (char)ASCII.Number_1, 17));
             mCode128.Add(new Code128(18, "11001110010",  (char)ASCII.Number_2, (char)ASCII.Number_2, 18));
@@ -3646,7 +3663,7 @@ namespace BRIRETO
             mCode128.Add(new Code128(29, "11100110010",  (char)ASCII.Equal, (char)ASCII.Equal, 29));
             mCode128.Add(new Code128(30, "11011011000",  (char)ASCII.GreaterThan, (char)ASCII.GreaterThan, 30));
             mCode128.Add(new Code128(31, "11011000110",  (char)ASCII.QuestionMark, (char)ASCII.QuestionMark, 31));
-            mCode128.Add(new Code128(32, "11000110110",  (char)ASCII.Ampersand, (char)ASCII.Ampersand, 32));
+            mCode128.Add(new Code128(32, "11000110110",  (char)ASCII.AtSign, (char)ASCII.AtSign, 32));
             mCode128.Add(new Code128(33, "10100011000",  (char)ASCII.Upper_A, (char)ASCII.Upper_A, 33));
             mCode128.Add(new Code128(34, "10001011000",  (char)ASCII.Upper_B, (char)ASCII.Upper_B, 34));
             mCode128.Add(new Code128(35, "10001000110",  (char)ASCII.Upper_C, (char)ASCII.Upper_C, 35));
@@ -3674,11 +3691,11 @@ namespace BRIRETO
             mCode128.Add(new Code128(57, "11101101000",  (char)ASCII.Upper_Y, (char)ASCII.Upper_Y, 57));
             mCode128.Add(new Code128(58, "11101100010",  (char)ASCII.Upper_Z, (char)ASCII.Upper_Z, 58));
             mCode128.Add(new Code128(59, "11100011010",  (char)ASCII.LeftBracket, (char)ASCII.LeftBracket, 59));
-            mCode128.Add(new Code128(60, "11101111010",  (char)ASCII.ForwardSlash, (char)ASCII.ForwardSlash, 60));
+            mCode128.Add(new Code128(60, "11101111010",  (char)ASCII.BackwardSlash, (char)ASCII.BackwardSlash, 60));
             mCode128.Add(new Code128(61, "11001000010",  (char)ASCII.RightBracket, (char)ASCII.RightBracket, 61));
             mCode128.Add(new Code128(62, "11110001010",  (char)ASCII.Carrot, (char)ASCII.Carrot, 62));
             mCode128.Add(new Code128(63, "10100110000",  (char)ASCII.Underscore, (char)ASCII.Underscore, 63));
-            mCode128.Add(new Code128(64, "10100001100",  (char)ASCII.NUL, (char)ASCII.SingleQuote, 64));
+            mCode128.Add(new Code128(64, "10100001100",  (char)ASCII.NUL, (char)ASCII.Apostrophe, 64));
             mCode128.Add(new Code128(65, "10010110000",  (char)ASCII.SOH, (char)ASCII.Lower_a, 65));
             mCode128.Add(new Code128(66, "10010000110",  (char)ASCII.STX, (char)ASCII.Lower_b, 66));
             mCode128.Add(new Code128(67, "10000101100",  (char)ASCII.ETX, (char)ASCII.Lower_c, 67));

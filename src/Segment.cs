@@ -95,8 +95,8 @@ namespace BRIRETO
 		}
 
 		/// <summary>
-		/// Creates an instance without an image. CreateDataTableBar runs here, and the bar tables
-		/// must exist before GetAllBars_Dynamic_ScanHorizontal runs.
+		/// Creates an instance without an image. CreateDataTableBar runs here, as in the bitmap
+		/// constructor, and the bar tables must exist before GetAllBars_Dynamic_ScanHorizontal runs.
 		/// </summary>
 		public Segment(int pZ)
 		{
@@ -149,6 +149,7 @@ namespace BRIRETO
 				// Converts the bitmap to the black and white matrix at the current Brightness. The
 				// matrix is built before any caller can set Brightness, so it uses 0.0.
 				ToVector();
+				CreateDataTableBar();
 			}
 			catch (GF_RegistrationException)
 			{
@@ -423,6 +424,7 @@ namespace BRIRETO
 			{
 				mCharacterList.Add(new Character(this.mSegmentMatrix, left, right, top, bottom, mBrightness));
 			}
+			f.Dispose();
 			return right;
 		}
 
@@ -502,8 +504,8 @@ namespace BRIRETO
 			int StartTop = 0;
 			int RowTop = -1;
 			int RowBottom = -1;
-			int MatrixHeight = mSegmentMatrix.Height - 1;
-			int MatrixWidth = mSegmentMatrix.Width - 1;
+			int MatrixHeight = 0;
+			int MatrixWidth = 0;
 			bool ParseReturn = false;
 			bool Peel = false;
 			Page.Element SegmentSectionElement = null;
@@ -522,6 +524,8 @@ namespace BRIRETO
 				//not frames to segmentize, matrix empty
 				return false;
 			}
+			MatrixHeight = mSegmentMatrix.Height - 1;
+			MatrixWidth = mSegmentMatrix.Width - 1;
 
 			try
 			{
@@ -1971,11 +1975,11 @@ namespace BRIRETO
 					{
 						if (RowNumber != RowNumber1)
 						{
-							Format1_Left = 0;
-							Format1_Top = 0;
-							Format1_Right = 0;
-							Format1_Bottom = 0;
-							Format1_TrueRight = 0;
+							Format1_Left = - 1;
+							Format1_Top = - 1;
+							Format1_Right = - 1;
+							Format1_Bottom = - 1;
+							Format1_TrueRight = - 1;
 						}
                         
 						Left = (int) DatarowView["Segment_X1"];
@@ -2170,7 +2174,7 @@ namespace BRIRETO
 					RowNumber = (int) rowView["BarcodeID"];
 					ID = (int) rowView["UniqueID"];
 					//Incrment sequence number counter: shared over both types of detection routine.
-					Sequence = Sequence++;
+					Sequence++;
 					Width = (int) rowView["Width"];
 					height = (int) rowView["Height"];
 					PrefixWidth = (int) rowView["PrefixSpace"];
@@ -2276,7 +2280,7 @@ namespace BRIRETO
 					RowNumber = (int) rowView["BarcodeID"];
 					ID = (int) rowView["UniqueID"];
 					//Incrment sequence number counter: shared over both types of detection routine.
-					Sequence = Sequence++;
+					Sequence++;
 					Width = (int) rowView["Width"];
 					height = (int) rowView["Height"];
 					PrefixWidth = (int) rowView["PrefixSpace"];
@@ -2293,6 +2297,7 @@ namespace BRIRETO
 					{
 						Row = new RowStatisticBar();
 						Row.Sequence = Sequence++;
+						RowSequence = 1000;
                         
 						Row.Orientation = Orient;
 						Row.X1 = X1;
@@ -2377,14 +2382,14 @@ namespace BRIRETO
 				foreach (RowStatisticBar o in BarList)
 				{
 					//ZERO; Start location of bottom to Left
-					if (Row.Y1 > Row.Y2)
+					if (o.Y1 > o.Y2)
 					{
-						X1 = Row.X1;
-						Y1 = Row.Y1;
-						Row.X1 = Row.X2;
-						Row.Y1 = Row.Y2;
-						Row.X2 = X1;
-						Row.Y2 = Y1;
+						X1 = o.X1;
+						Y1 = o.Y1;
+						o.X1 = o.X2;
+						o.Y1 = o.Y2;
+						o.X2 = X1;
+						o.Y2 = Y1;
 					}
 				}
 
@@ -2603,19 +2608,20 @@ namespace BRIRETO
 						Y1 = pPreviousY1;
 					}
                     
-					int TC = pY0 - Y0;
-					int MC = pPreviousY0 - Y0;
+					// TC and MC are where the overlap starts inside the current and the previous box.
+					int TC = Y0 - pY0;
+					int MC = Y0 - pPreviousY0;
 					WD = 0;
 					for (WH = Y0; WH < Y1; WH++)
 					{
 						x = 0;
 						while (x < PreviousWidth)
 						{
-							if (WH + TC - pY0 < 0 || WH + TC - pY0 >= pCurrent.Height)
+							if (WH - Y0 + TC < 0 || WH - Y0 + TC >= pCurrent.Height)
 							{
-								System.Console.WriteLine((WH + TC - pY0).ToString());
+								System.Console.WriteLine((WH - Y0 + TC).ToString());
 							}
-							if (pCurrent.GetIndexPixel(x, WH + TC - pY0))
+							if (pCurrent.GetIndexPixel(x, WH - Y0 + TC))
 							{
 								break;
 							}
@@ -2632,11 +2638,11 @@ namespace BRIRETO
 						Previousx = PreviousY0 - 1;
 						while (Previousx >= 0)
 						{
-							if (WH + MC - pPreviousY0 < 0 || WH + MC - pPreviousY0 >= pPrevious.Height)
+							if (WH - Y0 + MC < 0 || WH - Y0 + MC >= pPrevious.Height)
 							{
-								System.Console.WriteLine((WH + MC - pPreviousY0).ToString());
+								System.Console.WriteLine((WH - Y0 + MC).ToString());
 							}
-							if (pPrevious.GetIndexPixel(Previousx, WH + MC - pPreviousY0))
+							if (pPrevious.GetIndexPixel(Previousx, WH - Y0 + MC))
 							{
 								break;
 							}
@@ -2687,6 +2693,8 @@ namespace BRIRETO
 					Y1 = 0;
 					PreviousY0 = pPrevious.Width;
 					PreviousWidth = pCurrent.Width;
+					PreviousHeight = pPrevious.Height;
+					Height = pCurrent.Height;
                     
 					if (pX0 > pPreviousX0)
 					{
@@ -2706,15 +2714,15 @@ namespace BRIRETO
 						Y1 = pPreviousX1;
 					}
                     
-					TearTop = pX0 - Y0;
-					TearBottom = pPreviousX0 - Y0;
+					TearTop = Y0 - pX0;
+					TearBottom = Y0 - pPreviousX0;
 					WD = 0;
 					for (WH = Y0; WH < Y1; WH++)
 					{
 						y = 0;
 						while (y < Height)
 						{
-							if (pCurrent.GetIndexPixel(WH + TearTop - pX0, y))
+							if (pCurrent.GetIndexPixel(WH - Y0 + TearTop, y))
 							{
 								break;
 							}
@@ -2727,7 +2735,7 @@ namespace BRIRETO
 						Previousx = PreviousHeight - 1;
 						while (Previousx > 0)
 						{
-							if (pPrevious.GetIndexPixel(WH + TearBottom - pPreviousX0, Previousx))
+							if (pPrevious.GetIndexPixel(WH - Y0 + TearBottom, Previousx))
 							{
 								break;
 							}
@@ -3441,7 +3449,7 @@ namespace BRIRETO
 			int width = mSegmentMatrix.Width;
 			int height = mSegmentMatrix.Height;
 			int x, stx = 0, w;
-			if (mRemoveHorizontal <= 0)
+			if (pSize <= 0)
 			{
 				return;
 			}
@@ -3454,7 +3462,7 @@ namespace BRIRETO
 				{
 					if (!mSegmentMatrix.GetIndexPixel(x, w))
 					{
-						if ((statw > 0) && (statw <= mRemoveHorizontal))
+						if ((statw > 0) && (statw <= pSize))
 						{
 							for (int i = stw; i < w; i++)
 							{
@@ -3474,7 +3482,7 @@ namespace BRIRETO
                 
 				// Handles a run that reaches the bottom edge, since no white pixel follows to
 				// trigger the check inside the loop.
-				if ((statw > 0) && (statw <= mRemoveHorizontal))
+				if ((statw > 0) && (statw <= pSize))
 				{
 					for (int i = stw; i < w; i++)
 					{
@@ -3498,7 +3506,7 @@ namespace BRIRETO
 			int width = mSegmentMatrix.Width;
 			int height = mSegmentMatrix.Height;
 			int y, sty = 0, w;
-			if (mRemoveVertical <= 0)
+			if (pSize <= 0)
 			{
 				return;
 			}
@@ -3511,7 +3519,7 @@ namespace BRIRETO
 				{
 					if (!mSegmentMatrix.GetIndexPixel(w, y))
 					{
-						if ((statw > 0) && (statw <= mRemoveVertical))
+						if ((statw > 0) && (statw <= pSize))
 						{
 							for (int i = stw; i < w; i++)
 							{
@@ -3529,7 +3537,7 @@ namespace BRIRETO
 				} //next x
                 
                 
-				if ((statw > 0) && (statw <= mRemoveVertical))
+				if ((statw > 0) && (statw <= pSize))
 				{
 					for (int i = stw; i < w; i++)
 					{

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,12 +19,25 @@ namespace BRIRETO.Tests
 		[InlineData(BarcodeTypes.UPC_A, "upca.png", true, "03600029145")]
 		[InlineData(BarcodeTypes.Interleaved2of5, "i2of5-check.png", true, "123456789")]
 		[InlineData(BarcodeTypes.Standard2of5, "s2of5-check.png", true, "12345")]
+		[InlineData(BarcodeTypes.Code128B, "code128-symbols.png", true, "A/B@C\\D'E`")]
+		[InlineData(BarcodeTypes.Code128, "code128-shift.png", true, "AB\tcDE")]
+		[InlineData(BarcodeTypes.Code93, "code93-dollar.png", true, "A$1")]
 		public void ReadsEachBarcodeTypeAsTheDemoPicture(BarcodeTypes pType, string pFile, bool pCheckSum, string pValue)
 		{
 			OCR ocr = Demo.ReadBarcode(pType, pFile, pCheckSum);
 
 			Assert.Equal(ocr.DemoMessage, ocr.Text);
 			Demo.AssertShows(pValue, ocr.DemoResults);
+		}
+
+		[Fact]
+		public void SegmentMadeWithTheImageFindsTheBars()
+		{
+			Bitmap bitmap = new BMP(Demo.Z).SetBitmapFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "barcodes", "code39.png"));
+			Segment segment = new Segment(Demo.Z, bitmap);
+			segment.GetAllBars_Dynamic_ScanHorizontal();
+
+			Assert.True(segment.SegementDataView1.Count > 20);
 		}
 
 		[Theory]
