@@ -407,7 +407,7 @@ namespace BRIRETO
                     case "1101101101":	// period
                         result = '.';
                         break;
-                    case "101100110011":// plus
+                    case "1011011011":  // plus
                         result = '+';
                         break;
                     case "1011001001":				// A, T and N start or stop
@@ -4225,10 +4225,10 @@ namespace BRIRETO
                         result = (char)ASCII.NAK;
                         break;
                     case "$V":
-                        result = (char)ASCII.ACK;
+                        result = (char)ASCII.SYN;
                         break;
                     case "$W":
-                        result = (char)ASCII.ACK;
+                        result = (char)ASCII.ETB;
                         break;
                     case "$X":
                         result = (char)ASCII.CAN	;
