@@ -212,9 +212,9 @@ namespace BRIRETO
             mLayerList.Add(new LY(mLayerNumber));
             for (int x = 0; x < mTotalOutputNodes; x++)
             {
-                // Output nodes get pTotalHiddenNodesPerLayer as their third argument, the size of
-                // the last hidden layer.
-                mOutputNodeList.Add(new ND(mLayerNumber, 3, mTotalHiddenNodesPerLayer));
+                // Output nodes get the size of the last hidden layer as their third argument, or
+                // the input count when there is no hidden layer.
+                mOutputNodeList.Add(new ND(mLayerNumber, 3, mFirst ? mTotalInputNodes : mTotalHiddenNodesPerLayer));
             }
             ((LY)mLayerList[mLayerNumber]).NodeList = mOutputNodeList;
         }
@@ -299,7 +299,7 @@ namespace BRIRETO
                 // With a target of 1 and an output of 0.8, this gives 0.2 * 0.8 * 0.2 = 0.032.
                 mOutputND.OutputError = mValue * mOutputND.NodeValue * (1 - mOutputND.NodeValue);
                 mNetworkError += (0.5 * UT.Square(mValue));
-                mTotalNetworkError += mNetworkError;
+                mTotalNetworkError += (0.5 * UT.Square(mValue));
             }
 
             // Stops at layer 2, which sets the errors of layer 1; layer 0 never gets an

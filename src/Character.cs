@@ -119,8 +119,7 @@ namespace BRIRETO
 		}//end of constructor
 
 		/// <summary>
-		/// Any exception here is swallowed, which can leave the matrices unset and make later
-		/// accessors fail.
+		/// A failure is rethrown as a bitmap exception, so no half-built character is returned.
 		/// </summary>
 		public Character( Bitmap pBitmap, int pTargetOutputASCIICode, Font pFont )
 		{
@@ -139,8 +138,9 @@ namespace BRIRETO
 				ProcessBoundSample();
 				BreakSampleMatrix( mTargetOutputASCIIValue.ToString() );
 			}
-			catch( Exception )
+			catch( Exception ex )
 			{
+				throw new Errors.GF_BitmapException("Unable to create character. " + ex.Message);
 			}
 		}//end of constructor
 
@@ -1221,7 +1221,7 @@ namespace BRIRETO
 			int		nWidth			= mSampleMatrix.Width;
 
 			// only break up colon, semicolon, percent sign..
-			if( pASCIIValue.Trim().Length > 0 && mBrokenCharacters.IndexOf( pASCIIValue.Trim() ) <= 0 )
+			if( pASCIIValue.Trim().Length > 0 && mBrokenCharacters.IndexOf( pASCIIValue.Trim() ) < 0 )
 				return mSampleMatrix;
 
 			// find the first blank row
@@ -1299,9 +1299,9 @@ namespace BRIRETO
 					}//end of if
 				}//end of inner for
 			}//end of outer for
-			// A run that reaches the last cell is counted only if its length is exactly 2; runs
-			// that end at the end of an earlier row carry on into the next row.
-			if( nLocalLength == nMinimumPathLength )
+			// A run that reaches the last cell counts like any other; runs that end at the end of
+			// an earlier row carry on into the next row.
+			if( nLocalLength >= nMinimumPathLength )
 				nNumberOfPaths ++;
 			return nNumberOfPaths;
 		}//end of black count horizontal method

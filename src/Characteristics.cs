@@ -602,8 +602,8 @@ namespace BRIRETO
 
 		/// <summary>
 		/// Returns the number of blank steps taken along the diagonal from the oriented corner
-		/// before ink, the view's edge or the grid width is reached; -1 on an exception. The scan
-		/// before it only fills locals that are not returned.
+		/// before ink or the view's edge is reached; -1 on an exception. The scan before it only
+		/// fills locals that are not returned.
 		/// </summary>
 		private int GetCorner(int pOrientation, bool pMirror)
 		{
@@ -631,9 +631,8 @@ namespace BRIRETO
 					s=0;	//s - starts at zero traveling to the right
 					if (GetIndexPixelOriented(pOrientation, pMirror, s, t))
 						break;
-					// A row with no ink runs off the grid and throws, so the whole call returns
-					// -1.
-					while (!GetIndexPixelOriented(pOrientation, pMirror, s, t))
+					// A row with no ink stops at the view's edge.
+					while (s<x && !GetIndexPixelOriented(pOrientation, pMirror, s, t))
 					{
 						x1=s;
 						s1++;
@@ -650,11 +649,11 @@ namespace BRIRETO
 					y1=t;
 
 					//travel to the bottom of the screen
-					if (t<Height)
+					if (t<y)
 					{
 						t++;
 					}
-				}while(t<Height);
+				}while(t<y);
 
 				//Walk the diagonal until it meets the character
 				s=0;
@@ -1046,6 +1045,9 @@ namespace BRIRETO
 				Width=mMatrix.Width;
 				Height=mMatrix.Height;
 				Length=(Width*Height);
+				// A hole is top, middle or bottom by where it lies against these two lines.
+				mTopThird=Height/3;
+				mBottomThird=(Height*2)/3;
 			}
 		}
 

@@ -34,13 +34,13 @@ namespace BRIRETO
 		}
 
 		/// <summary>
-		/// Only the first mLength entries are searched, and mLength is not updated when MapItems or
-		/// MapList is replaced. A miss returns a new MapItem, never null.
+		/// Every entry of the current list is searched, also after MapItems or MapList is replaced.
+		/// A miss returns a new MapItem, never null.
 		/// </summary>
 		public MapItem GetMapItem(int pCodeValue)
 		{
 			MapItem mMapItem;
-			for (int x = 0; x < mLength; x++)
+			for (int x = 0; x < mMapList.Count; x++)
 			{
 				mMapItem = (MapItem)mMapList[x];
 				if (mMapItem.CodeValue == pCodeValue)

@@ -18,13 +18,12 @@ namespace BRIRETO
 			try
 			{
 				XmlSerializer xmlSerializer = new XmlSerializer( typeof( Mapping ) );
-				// Create an XmlTextWriter for the file.
-				XmlTextWriter writer = new XmlTextWriter( pFileName, System.Text.Encoding.Unicode );
-				// Serialize using the XmlTextWriter.
-				xmlSerializer.Serialize( writer, pMapping );
-				// The writer is closed only on success; when Serialize fails, the file handle
-				// stays open until collected.
-				writer.Close();
+				// Create an XmlTextWriter for the file; it is closed also when Serialize fails.
+				using ( XmlTextWriter writer = new XmlTextWriter( pFileName, System.Text.Encoding.Unicode ) )
+				{
+					// Serialize using the XmlTextWriter.
+					xmlSerializer.Serialize( writer, pMapping );
+				}
 			}
 			catch( Exception )
 			{
@@ -40,14 +39,15 @@ namespace BRIRETO
 			try
 			{
 				XmlSerializer xmlSerializer = new XmlSerializer( typeof( Mapping ) );
-				// Create an XmlTextReader for the file.
-				XmlTextReader reader = new XmlTextReader( pFileName );
-				// Setting the resolver to null stops external entities or DTDs in the file from
-				// being fetched.
-				reader.XmlResolver = null;
-				// Deserialize using the XmlTextReader.
-				mMapping = ( Mapping )xmlSerializer.Deserialize(reader);
-				reader.Close();
+				// Create an XmlTextReader for the file; it is closed also when Deserialize fails.
+				using ( XmlTextReader reader = new XmlTextReader( pFileName ) )
+				{
+					// Setting the resolver to null stops external entities or DTDs in the file from
+					// being fetched.
+					reader.XmlResolver = null;
+					// Deserialize using the XmlTextReader.
+					mMapping = ( Mapping )xmlSerializer.Deserialize(reader);
+				}
 				return mMapping;
 
 			}

@@ -457,8 +457,7 @@ namespace BRIRETO
                 if (!Verify(0))
                     return "";
 
-				// This reads the original matrix, the same source as OriginalSampleString.
-				Vector HM = SG.HashedOriginalMatrix(i);
+				Vector HM = SG.HashedThinnedMatrix(i);
 
 				return HM.PrintRTF();
 
@@ -1006,7 +1005,7 @@ namespace BRIRETO
                         this.ProcessBarcode();
 
                         // Check
-                        if (BC.Status > 0 || !ErrorCorrection)
+                        if (BC.Status > 0 || !ErrorCorrection || mAbort)
                         {
 
                             break;
@@ -1107,10 +1106,10 @@ namespace BRIRETO
 				mProgress=mProgress+PROGRESS_SEGMENTATION;
 
                 // Abort
-                SG.Abort = false;
-                // The abort flags are cleared after segmentation, so an Abort raised during
-                // segmentation does not stop decoding.
-                BC.Abort = false;
+                SG.Abort = mAbort;
+                // The abort flags follow this class's own, so an Abort raised during segmentation
+                // also stops decoding.
+                BC.Abort = mAbort;
 
                 // Progress
                 mProgress = 0;
@@ -2047,24 +2046,24 @@ namespace BRIRETO
 			set
 			{
 
+				// Remove
+				if (mPictureBox!=null && this.PictureBox!=null)
+				{
+
+					// Handlers from the previous Picture are removed from the previous box before
+					// a new one is built, so mouse events are not handled twice.
+					mPictureBox.MouseDown -= new MouseEventHandler(this.PictureBox.MouseDown);
+					mPictureBox.MouseMove -= new MouseEventHandler(this.PictureBox.MouseMove);
+					mPictureBox.MouseUp -= new MouseEventHandler(this.PictureBox.MouseUp);
+
+				}
+
 				// Set
 				mPictureBox = value;
 
 				// Validate
 				if (mPictureBox!=null)
 				{
-
-					// Remove
-					if (this.PictureBox!=null)
-					{
-
-						// Handlers from the previous Picture are removed before a new one is
-						// built, so mouse events are not handled twice.
-						mPictureBox.MouseDown -= new MouseEventHandler(this.PictureBox.MouseDown);
-						mPictureBox.MouseMove -= new MouseEventHandler(this.PictureBox.MouseMove);
-						mPictureBox.MouseUp -= new MouseEventHandler(this.PictureBox.MouseUp);
-
-					}
 
 					this.PictureBox = new Picture(System.DateTime.Now.Day*System.DateTime.Now.Month,value);
 

@@ -1678,6 +1678,7 @@ namespace BRIRETO
                 if (xpElement.Height > pMaxHeight2) pMaxHeight2 = xpElement.Height;
             }
 
+            if (pMaxHeight2 > pMaxHeight) return pMaxHeight2;
             return pMaxHeight;
         }
         private int GetRowWidthAverage(SectionRow pSectionRow, SectionRow pSectionRow2)
@@ -2116,8 +2117,9 @@ namespace BRIRETO
         /// <summary>
         /// Builds a single pixel matrix covering both pieces and stores it under a new hash key
         /// equal to the table's current count. This assumes the existing keys are 0..count-1;
-        /// Hashtable.Add throws if the key is already taken. The upper element is rewritten to
-        /// cover both pieces, and TopMerge and BottomMerge keep the original piece heights.
+        /// Hashtable.Add throws if the key is already taken. The first element is rewritten to
+        /// cover both pieces, and TopMerge and BottomMerge keep the heights of the piece that lay
+        /// higher and the one that lay lower, whichever was passed first.
         /// </summary>
         private void MergeMatrix(Element pTopElement, Element pBottomElement)
         {
@@ -2149,8 +2151,10 @@ namespace BRIRETO
             HashValue pValue = new HashValue(); 
             pValue.OriginalMatrix = NewSourceMatrix;
             pValue.SampleMatrix = pCharacter.BreakSampleMatrix("");
+            pValue.ThinnedMatrix = pCharacter.ThinnedMatrix;
 
             int pCount = this.mHashTable.Count;
+            bool pFirstOnTop = pTopElement.Y0 <= pBottomElement.Y0;
 
             this.mHashTable.Add(pCount, pValue);
 
@@ -2161,8 +2165,8 @@ namespace BRIRETO
             pTopElement.Y0 = NY0;
             pTopElement.X1 = NX1;
             pTopElement.Y1 = NY1;
-            pTopElement.TopMerge = pTopMatrix.Height;
-            pTopElement.BottomMerge = pBottomMatrix.Height;
+            pTopElement.TopMerge = pFirstOnTop ? pTopMatrix.Height : pBottomMatrix.Height;
+            pTopElement.BottomMerge = pFirstOnTop ? pBottomMatrix.Height : pTopMatrix.Height;
             pTopElement.SetSize();
         }
         /// <summary>

@@ -201,6 +201,12 @@ namespace BRIRETO
 			return v.OriginalMatrix;
 		}
 
+		public Vector HashedThinnedMatrix(int pIndex)
+		{
+			HashValue v = (HashValue) mHashTable[pIndex];
+			return v.ThinnedMatrix;
+		}
+
 
 		public void SegmentMatrixPrint()
 		{

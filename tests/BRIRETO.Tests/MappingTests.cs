@@ -31,6 +31,7 @@ namespace BRIRETO.Tests
 				Assert.Equal(1, second.TargetOutput);
 				Assert.Equal("066 : Letter B", second.ToString());
 				Assert.Same(map.MapList[1], map.GetMapItem(66));
+				Assert.Equal("B", read.GetMapItem(66).CodeChar);
 			}
 			finally
 			{

@@ -50,6 +50,8 @@ namespace BRIRETO.Tests
 			}
 
 			Assert.True(Error(network) < before);
+			network.TotalNetworkError = 0;
+			Assert.Equal(Error(network), network.TotalNetworkError, 12);
 			for (int i = 0; i < Patterns.Length; i++)
 			{
 				network.InputOneBitPatternToNetwork(Patterns[i]);

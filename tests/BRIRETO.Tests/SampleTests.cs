@@ -39,5 +39,21 @@ namespace BRIRETO.Tests
 			Assert.Contains("1", character.SampleMatrix.ToString());
 			Assert.True(character.OriginalMatrix.Width > 24);
 		}
+
+		[Fact]
+		public void CornersCountTheBlankStepsAlongTheDiagonal()
+		{
+			Bitmap bitmap = new Bitmap(10, 6);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(Color.White);
+			}
+			bitmap.SetPixel(5, 5, Color.Black);
+			Characteristics characteristics = new Characteristics();
+			characteristics.Matrix = new Vector(bitmap, 0.5);
+
+			Assert.Equal(5, characteristics.GetUpperLeftCorner());
+			Assert.Equal(6, characteristics.GetLowerLeftCorner());
+		}
 	}
 }
