@@ -6,14 +6,20 @@ namespace BRIRETO.Tests
 {
 	public class SampleTests
 	{
-		[Fact]
-		public void InkAtOrBelowTheBrightnessBecomesSetBits()
+		private static Bitmap White(int pWidth, int pHeight)
 		{
-			Bitmap bitmap = new Bitmap(10, 4);
+			Bitmap bitmap = new Bitmap(pWidth, pHeight);
 			using (Graphics g = Graphics.FromImage(bitmap))
 			{
 				g.Clear(Color.White);
 			}
+			return bitmap;
+		}
+
+		[Fact]
+		public void InkAtOrBelowTheBrightnessBecomesSetBits()
+		{
+			Bitmap bitmap = White(10, 4);
 			bitmap.SetPixel(1, 1, Color.Black);
 			bitmap.SetPixel(9, 3, Color.FromArgb(153, 153, 153));
 
@@ -43,11 +49,7 @@ namespace BRIRETO.Tests
 		[Fact]
 		public void CornersCountTheBlankStepsAlongTheDiagonal()
 		{
-			Bitmap bitmap = new Bitmap(10, 6);
-			using (Graphics g = Graphics.FromImage(bitmap))
-			{
-				g.Clear(Color.White);
-			}
+			Bitmap bitmap = White(10, 6);
 			bitmap.SetPixel(5, 5, Color.Black);
 			Characteristics characteristics = new Characteristics();
 			characteristics.Matrix = new Vector(bitmap, 0.5);
