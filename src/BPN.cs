@@ -299,8 +299,8 @@ namespace BRIRETO
                 // With a target of 1 and an output of 0.8, this gives 0.2 * 0.8 * 0.2 = 0.032.
                 mOutputND.OutputError = mValue * mOutputND.NodeValue * (1 - mOutputND.NodeValue);
                 mNetworkError += (0.5 * UT.Square(mValue));
-                mTotalNetworkError += (0.5 * UT.Square(mValue));
             }
+            mTotalNetworkError += mNetworkError;
 
             // Stops at layer 2, which sets the errors of layer 1; layer 0 never gets an
             // OutputError because no update reads it.
