@@ -251,14 +251,12 @@ namespace BRIRETO
             if (INVALID) { return new Bitmap(1, 1); }
             try
             {
-                if (pBitmap == null) { return new Bitmap(1, 1); ; }
+                if (pBitmap == null) { return new Bitmap(1, 1); }
                 // Only images with both sides at most 1 pixel are treated as empty. A 1xN strip is
                 // still converted.
-                if (pBitmap.Height <= 1 && pBitmap.Width <= 1) { return new Bitmap(1, 1); ; }
+                if (pBitmap.Height <= 1 && pBitmap.Width <= 1) { return new Bitmap(1, 1); }
 
-                Bitmap lBitmap = ToStandardBitmap(pBitmap);
-
-                return lBitmap;
+                return ToStandardBitmap(pBitmap);
             }
             catch (Exception ex)
             {
@@ -312,18 +310,16 @@ namespace BRIRETO
                     throw new Errors.GF_LoadException("Invalid Region parameters. ");
                 }
 
-                Bitmap lBitmap = pBitmap;
-
                 Rectangle CropRectangle = new Rectangle(pX0, pY0, pWidth, pHeight);
 
                 Bitmap lReturn = new Bitmap(CropRectangle.Width, CropRectangle.Height);
 
-                lReturn.SetResolution(lBitmap.HorizontalResolution, lBitmap.VerticalResolution);
+                lReturn.SetResolution(pBitmap.HorizontalResolution, pBitmap.VerticalResolution);
 
                 Graphics lGraphics = Graphics.FromImage(lReturn);
                 // Copies only the crop rectangle to the output's origin, in pixel units, so the
                 // output holds just that region.
-                lGraphics.DrawImage(lBitmap, 0, 0, CropRectangle, GraphicsUnit.Pixel);
+                lGraphics.DrawImage(pBitmap, 0, 0, CropRectangle, GraphicsUnit.Pixel);
 
                 lGraphics.Dispose();
 
@@ -344,13 +340,12 @@ namespace BRIRETO
         {
             // The text is measured on a throwaway 1x1 bitmap first, because a Graphics object
             // needs an image before MeasureString can be called.
-            String lText = pText;
             Bitmap lBitmap = null;
             Graphics lGraphics = null;
 
             try
             {
-                if (lText.Trim().Length == 0) { return new Bitmap(1, 1); }
+                if (pText.Trim().Length == 0) { return new Bitmap(1, 1); }
 
                 Font lFont = new Font("Courier New", 12);
 
@@ -358,7 +353,7 @@ namespace BRIRETO
 
                 lGraphics = Graphics.FromImage(lBitmap);
 
-                SizeF lSize = lGraphics.MeasureString(lText, lFont);
+                SizeF lSize = lGraphics.MeasureString(pText, lFont);
                 // The float size is truncated, e.g. 84.7 x 18.9 becomes 84 x 18.
                 Int32 lWidth = (Int32)lSize.Width;
                 Int32 lHeight = (Int32)lSize.Height;
@@ -371,7 +366,7 @@ namespace BRIRETO
 
                 // The white fill is needed because a new ARGB bitmap starts fully transparent.
                 lGraphics.FillRectangle(Brushes.White, new Rectangle(0, 0, lWidth, lHeight));
-                lGraphics.DrawString(lText, lFont, Brushes.Black, 0, 0);
+                lGraphics.DrawString(pText, lFont, Brushes.Black, 0, 0);
                 lGraphics.Dispose();
                 lFont.Dispose();
 

@@ -66,9 +66,8 @@ namespace BRIRETO
                     pClose = true;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String msg = e.Message;
             }
             return pClose;
         }

@@ -263,28 +263,28 @@ namespace BRIRETO
                 {
                     // The factor is always the larger width over the smaller, so it is never below
                     // 1, whichever way the image was rescaled.
-                    m_ScaleWidth = (double)mCurrentBitmap.Width / (double)mOriginalBitmap.Width;
+                    m_ScaleWidth = (double)mCurrentBitmap.Width / mOriginalBitmap.Width;
                 }
                 else
                 {
-                    m_ScaleWidth = (double)mOriginalBitmap.Width / (double)mCurrentBitmap.Width;
+                    m_ScaleWidth = (double)mOriginalBitmap.Width / mCurrentBitmap.Width;
                 }
                 //  Now we deal with the y axis scaling
                 if (mCurrentBitmap.Height > mOriginalBitmap.Height)
                 {
-                    m_ScaleHeight = (double)mCurrentBitmap.Height / (double)mOriginalBitmap.Height;
+                    m_ScaleHeight = (double)mCurrentBitmap.Height / mOriginalBitmap.Height;
                 }
                 else
                 {
-                    m_ScaleHeight = (double)mOriginalBitmap.Height / (double)mCurrentBitmap.Height;
+                    m_ScaleHeight = (double)mOriginalBitmap.Height / mCurrentBitmap.Height;
                 }
             }
             // With an 800-wide original shown at 400, the factor is 2, so a selection at x=50 that
             // is 30 wide maps to x=100, width 60. Casting to int truncates.
-            m_X = (int)((double)m_OldX * m_ScaleWidth);
-            m_Y = (int)((double)m_OldY * m_ScaleHeight);
-            m_Width = (int)((double)m_OldWidth * m_ScaleWidth);
-            m_Height = (int)((double)m_OldHeight * m_ScaleHeight);
+            m_X = (int)(m_OldX * m_ScaleWidth);
+            m_Y = (int)(m_OldY * m_ScaleHeight);
+            m_Width = (int)(m_OldWidth * m_ScaleWidth);
+            m_Height = (int)(m_OldHeight * m_ScaleHeight);
         }
 
         /// <summary>
@@ -326,28 +326,28 @@ namespace BRIRETO
                 {
                     if (mCurrentBitmap.Width > mOriginalBitmap.Width)
                     {
-                        m_ScaleWidth = (double)mCurrentBitmap.Width / (double)mOriginalBitmap.Width;
+                        m_ScaleWidth = (double)mCurrentBitmap.Width / mOriginalBitmap.Width;
                     }
                     else
                     {
-                        m_ScaleWidth = (double)mOriginalBitmap.Width / (double)mCurrentBitmap.Width;
+                        m_ScaleWidth = (double)mOriginalBitmap.Width / mCurrentBitmap.Width;
                     }
 
                     if (mCurrentBitmap.Height > mOriginalBitmap.Height)
                     {
-                        m_ScaleHeight = (double)mCurrentBitmap.Height / (double)mOriginalBitmap.Height;
+                        m_ScaleHeight = (double)mCurrentBitmap.Height / mOriginalBitmap.Height;
                     }
                     else
                     {
-                        m_ScaleHeight = (double)mOriginalBitmap.Height / (double)mCurrentBitmap.Height;
+                        m_ScaleHeight = (double)mOriginalBitmap.Height / mCurrentBitmap.Height;
                     }
 
                     // This maps the selection into original-bitmap coordinates in place, using the
                     // same rule as ScaleCoordinates.
-                    m_OldX = (int)((double)m_OldX * m_ScaleWidth);
-                    m_OldY = (int)((double)m_OldY * m_ScaleHeight);
-                    m_OldWidth = (int)((double)m_OldWidth * m_ScaleWidth);
-                    m_OldHeight = (int)((double)m_OldHeight * m_ScaleHeight);
+                    m_OldX = (int)(m_OldX * m_ScaleWidth);
+                    m_OldY = (int)(m_OldY * m_ScaleHeight);
+                    m_OldWidth = (int)(m_OldWidth * m_ScaleWidth);
+                    m_OldHeight = (int)(m_OldHeight * m_ScaleHeight);
                 }
 
 
@@ -361,7 +361,6 @@ namespace BRIRETO
 
                 //  Create a new bitmap from the original and draw on it from the original
                 //  and copy the updated picturebox PictureBox1
-                Bitmap bImage = mOriginalBitmap;
                 // The source rectangle is in original-bitmap pixels and the destination is drawn
                 // at (0,0) at the same size, so the result is a same-resolution crop of the
                 // original.
@@ -374,7 +373,7 @@ namespace BRIRETO
                 Graphics myGraphic = Graphics.FromImage(bScaled);
 
                 //  Turn off aspect ratio to stretch the image
-                myGraphic.DrawImage(bImage, 0, 0, recDest, GraphicsUnit.Pixel);
+                myGraphic.DrawImage(mOriginalBitmap, 0, 0, recDest, GraphicsUnit.Pixel);
                 myGraphic.Dispose();
 
                 //  re-initialize the old areas that we copied
@@ -386,11 +385,10 @@ namespace BRIRETO
 
                 return bScaled;
             }
-            catch (Exception bErr)
+            catch (Exception)
             {
                 // Any failure, including a rectangle that lies outside the original bitmap, gives
                 // back a 1x1 bitmap rather than an exception.
-                string d = bErr.Message;
                 return new Bitmap(1, 1);
             }
         }
@@ -490,9 +488,6 @@ namespace BRIRETO
                     return new Bitmap(1, 1);
 
 
-                //  Create a temporary bitmap to hold our resized image
-                Bitmap OriginalBmp = mOriginalBitmap;
-
                 // Requests larger than the original return the original itself, without replacing
                 // the current image.
                 if (pWidth > mOriginalBitmap.Width || pHeight > mOriginalBitmap.Height)
@@ -510,7 +505,7 @@ namespace BRIRETO
                 // moves one of the two values.
                 do
                 {
-                    sRes = GetScale(OriginalBmp.Width, OriginalBmp.Height, pWidth, pHeight);
+                    sRes = GetScale(mOriginalBitmap.Width, mOriginalBitmap.Height, pWidth, pHeight);
                     if (sRes.Width > pWidth) pHeight--;
                     else if (sRes.Height > pHeight) pWidth--;
                 } while (sRes.Width > pWidth || sRes.Height > pHeight);
@@ -522,7 +517,7 @@ namespace BRIRETO
                     mCurrentBitmap = null;
                     // The resized copy is built from the original every time, so repeated zooms
                     // don't compound resampling loss.
-                    mCurrentBitmap = new Bitmap(OriginalBmp, sRes.Width, sRes.Height);
+                    mCurrentBitmap = new Bitmap(mOriginalBitmap, sRes.Width, sRes.Height);
                 }
 
                 //  Clear the existing image and reload the PictureBox
@@ -563,28 +558,28 @@ namespace BRIRETO
             {
                 if (desiredImageHeight > desiredImageWidth)
                 {
-                    sResizingFactor = (double)desiredImageWidth / (double)currentImageWidth;
+                    sResizingFactor = (double)desiredImageWidth / currentImageWidth;
                 }
                 else
                 {
-                    sResizingFactor = (double)desiredImageHeight / (double)currentImageHeight;
+                    sResizingFactor = (double)desiredImageHeight / currentImageHeight;
                 }
             }
             else
             {
                 if (desiredImageHeight > desiredImageWidth)
                 {
-                    sResizingFactor = (double)desiredImageWidth / (double)currentImageWidth;
+                    sResizingFactor = (double)desiredImageWidth / currentImageWidth;
                 }
                 else
                 {
-                    sResizingFactor = (double)desiredImageHeight / (double)currentImageHeight;
+                    sResizingFactor = (double)desiredImageHeight / currentImageHeight;
                 }
             }
 
             // Truncation can leave the result one pixel short of the request.
-            Int32 newWidth = (Int32)((double)currentImageWidth * sResizingFactor);
-            Int32 newHeight = (Int32)((double)currentImageHeight * sResizingFactor);
+            Int32 newWidth = (Int32)(currentImageWidth * sResizingFactor);
+            Int32 newHeight = (Int32)(currentImageHeight * sResizingFactor);
 
             return new Size(newWidth, newHeight);
         }
@@ -644,9 +639,6 @@ namespace BRIRETO
 					// updated before this point.
 					ControlPaint.DrawReversibleFrame(rectangle, Color.Black, FrameStyle.Dashed);
 
-					//  Take a snapshot of where we are
-					Point pntScreen = mPictureBox.PointToScreen(new Point(e.X, e.Y));
-
 					//  Reset the local new x and y variables
 					m_NewX = e.X;						
 					m_NewY = e.Y;
@@ -658,11 +650,10 @@ namespace BRIRETO
 					ControlPaint.DrawReversibleFrame(rectangle, Color.Black, FrameStyle.Dashed);
 				}
 			}
-			catch(Exception bErr)
+			catch(Exception)
 			{
 				// Exceptions during a drag are swallowed, so a failed draw never stops mouse
 				// processing.
-				string d = bErr.Message;
 			}
 		}
 
@@ -1184,8 +1175,7 @@ namespace BRIRETO
 										
 					// The ID counts only rows that are not deleted, so it stays gap-free even when
 					// BarList has deleted entries.
-					int a = iID++;
-					ListViewItem lvitem = new ListViewItem(a.ToString());
+					ListViewItem lvitem = new ListViewItem((iID++).ToString());
 
 
                     
@@ -1256,9 +1246,7 @@ namespace BRIRETO
                 // there is no catch in this method.
                 iID = System.Convert.ToInt32(RSB["UniqueID"]);
 
-                int a = iID;
-                
-                ListViewItem lvitem = new ListViewItem(a.ToString());
+                ListViewItem lvitem = new ListViewItem(iID.ToString());
 
                 
                 //  show 6 digit code of third party id meta cache

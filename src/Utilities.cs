@@ -40,7 +40,7 @@ namespace BRIRETO
 			int WorkValue = 0;
 
 			WorkValue = R.RandomRange(pLow, pHigh);
-			RandomValue = Double.Parse(WorkValue.ToString());
+			RandomValue = WorkValue;
 
 			// Divides at least once, so 0 stays 0 and 437 ends as 0.437; 5 and 500 both become
 			// 0.5.
@@ -112,7 +112,7 @@ namespace BRIRETO
 		/// </summary>
 		public int GetRandomSeed()
 		{
-			return int.Parse((System.DateTime.UtcNow - new System.DateTime(1970,1,1)).Milliseconds.ToString());
+			return (System.DateTime.UtcNow - new System.DateTime(1970,1,1)).Milliseconds;
 		}
 
 	}

@@ -63,22 +63,20 @@ namespace BRIRETO
 
 				//read bitmap as argb and create a byte array
 				BMP b = new BMP(DateTime.Now.Day*DateTime.Now.Month);
-				Bitmap k;
-
-				k=b.ToStandardBitmap(pBitmap);
+				Bitmap standardBitmap = b.ToStandardBitmap(pBitmap);
 
 				//Declare variables
-				int row, col, w=k.Height, h=k.Width;
+				int row, col, height=standardBitmap.Height, width=standardBitmap.Width;
 
 				//calibrate..remove padding
-				SetupOriginal(h, w);
+				SetupOriginal(width, height);
 
 				//Create another array
-				byte [] argbArray=b.ToByteArray(k, ref mBitmapStride);
+				byte [] argbArray=b.ToByteArray(standardBitmap, ref mBitmapStride);
 
-					for (row=0; row < w; row++)
+					for (row=0; row < height; row++)
 					{
-						for (col=0; col < h; col++) 
+						for (col=0; col < width; col++) 
 						{
 							// Assumes 4 bytes per pixel stored in B, G, R order, so index+2 is red
 							// and index is blue.
@@ -92,7 +90,7 @@ namespace BRIRETO
 						}
 					}
 
-				if (k != pBitmap) k.Dispose();
+				if (standardBitmap != pBitmap) standardBitmap.Dispose();
 			}
 			catch(Exception Ex)
 			{
