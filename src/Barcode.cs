@@ -584,7 +584,6 @@ namespace BRIRETO
             }
             catch (Exception e)
             {
-                string s = e.Message;
                 throw (new Errors.GF_Exception(e.Message));
             }
             return (result);
@@ -1096,7 +1095,6 @@ namespace BRIRETO
             }
             catch (Exception e)
             {
-                string s = e.Message;
                 throw (new Errors.GF_Exception(e.Message));
             }
             return (result);
@@ -3058,7 +3056,6 @@ namespace BRIRETO
             }
             catch (Exception e)
             {
-                string s = e.Message;
                 throw (new Errors.GF_Exception(e.Message));
             }
             return (result);
@@ -4784,9 +4781,8 @@ namespace BRIRETO
             {
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
             }
         }
 

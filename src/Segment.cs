@@ -417,7 +417,7 @@ namespace BRIRETO
 		/// </summary>
 		public int GetCharacter_HorizontalScan(int pLeft, int pTop, int pRight, int pBottom)
 		{
-			Font f = new Font("Arial", (float) (pRight - pLeft));
+			Font f = new Font("Arial", pRight - pLeft);
 			int left = pLeft;
 			int top = pTop;
 			int right = pRight;
@@ -805,11 +805,10 @@ namespace BRIRETO
 
 				}
 			}
-			catch (System.Exception ex)
+			catch (System.Exception)
 			{
 				// Any read outside the matrix abandons the cut attempt and reports no cut. Pixels
 				// already cleared stay cleared.
-				string msg = ex.Message;
 				return false;
 			}
 			return ParseReturn;
@@ -986,9 +985,8 @@ namespace BRIRETO
 					}
 				}
 			}
-			catch (Exception err)
+			catch (Exception)
 			{
-				string msg = err.Message;
 			}
 		}
 
@@ -1763,7 +1761,7 @@ namespace BRIRETO
 
 		GetTrueLeftRight(mMatrix,ref TrueLeft,ref TrueRight,orientation);
 				    
-		if (orientation == 0)
+		if (orientation == (int) Orientation.Zero)
 		{
 			TrueLeft = left_boundary + TrueLeft;
 			// TrueRight is measured from the right edge inward, so it is subtracted from the right
@@ -1820,9 +1818,8 @@ namespace BRIRETO
 				Pass3_Barcode1D(pOrientation);
 				Pass4_Barcode1D(pOrientation);
 			}
-			catch (System.Exception err)
+			catch (System.Exception)
 			{
-				string msg = err.Message;
 			}
 		}
 
@@ -1840,11 +1837,11 @@ namespace BRIRETO
 			int n = 0;
 			int NextRowNumber = 1;
 			new RowNumber();
-			if (pOrientation == 0)
+			if (pOrientation == (int) Orientation.Zero)
 			{
 				mDataView.Sort = "Segment_Y1, Segment_X1 ASC";
 			}
-			else if (pOrientation == 1)
+			else if (pOrientation == (int) Orientation.Ninety)
 			{
 				// Ninety-degree rows are numbered from 1000, so they do not collide with
 				// zero-degree row numbers.
@@ -1870,7 +1867,7 @@ namespace BRIRETO
 					{
 		// compare to others
 		RowB = mDataView[x].Row;
-		if (((int) RowB["RowNumber"] < 0) && IsRow((System.Data.DataRow) RowA, (System.Data.DataRow) RowB, pOrientation))
+		if (((int) RowB["RowNumber"] < 0) && IsRow(RowA, RowB, pOrientation))
 		{
 			RowB.BeginEdit();
 			RowB["BarcodeID"] = 0;
@@ -1920,7 +1917,7 @@ namespace BRIRETO
 			try
 			{
 
-				if (pOrientation == 0)// Zero Degrees
+				if (pOrientation == (int) Orientation.Zero)// Zero Degrees
 				{
 					mDataView.Sort = "RowNumber, Segment_X1 ASC";
 				}
@@ -1938,7 +1935,7 @@ namespace BRIRETO
 					mMatrix = h.OriginalMatrix;
                     
                     
-					if (pOrientation == 0)
+					if (pOrientation == (int) Orientation.Zero)
 					{
 						if (RowNumber != RowNumber1)
 						{
@@ -2127,9 +2124,8 @@ namespace BRIRETO
 				}
 
 			}
-			catch (System.Exception err)
+			catch (System.Exception)
 			{
-				string msg = err.Message;
 			}
 		}
 
@@ -2401,9 +2397,8 @@ namespace BRIRETO
 
 
 			}
-			catch (System.Exception err)
+			catch (System.Exception)
 			{
-				string msg = err.Message;
 			}
 		}
 
@@ -2586,7 +2581,7 @@ namespace BRIRETO
 
 			try
 			{
-				if (pOrientation == 0)
+				if (pOrientation == (int) Orientation.Zero)
 				{
 					// change width
 					Y0 = 0;
@@ -2845,7 +2840,7 @@ namespace BRIRETO
 			int BEGX = 0;
 			int dX = 0;
 
-			if (pOrientation == 0)
+			if (pOrientation == (int) Orientation.Zero)
 			{
 				TotalHeight = pCharacterMatrix.Height;
 				TotalWidth = pCharacterMatrix.Width;
@@ -2868,7 +2863,7 @@ namespace BRIRETO
 				BEGX = 0;
 				while (MinX < TotalWidth)
 				{
-					if (pOrientation == 0)
+					if (pOrientation == (int) Orientation.Zero)
 					{
 						Dark = pCharacterMatrix.GetIndexPixel(MinX, y);
 					}
@@ -2931,7 +2926,7 @@ namespace BRIRETO
 			int BEGX = 0;
 			int dX = 0;
 
-			if (pOrientation == 0)
+			if (pOrientation == (int) Orientation.Zero)
 			{
 				TotalHeight = pCharacterMatrix.Height;
 				TotalWidth = pCharacterMatrix.Width;
@@ -2953,7 +2948,7 @@ namespace BRIRETO
 				BEGX = TotalWidth - 1;
 				while (MinX >= 0)
 				{
-					if (pOrientation == 0)
+					if (pOrientation == (int) Orientation.Zero)
 					{
 						Dark = pCharacterMatrix.GetIndexPixel(MinX, y);
 					}
@@ -3004,7 +2999,7 @@ namespace BRIRETO
 		/// </summary>
 		private bool LineWhiteCount(Vector pCharacterMatrix, int pOrientation)
 		{
-			if (pOrientation == 0)
+			if (pOrientation == (int) Orientation.Zero)
 			{
 				int Height = pCharacterMatrix.Height;
 				int Width = pCharacterMatrix.Width;
@@ -3115,7 +3110,7 @@ namespace BRIRETO
 				int MidpointWidth = 0;
 				int y = 0;
 
-				if (pOrientation == 0)
+				if (pOrientation == (int) Orientation.Zero)
 				{
 					//Find the first Black Left Pixel
 					MidpointHeight = Height / 2;
@@ -3304,11 +3299,6 @@ namespace BRIRETO
 					{
 						return false;
 					}
-                        
-					int P = Convert.ToInt32(Top + 0.3 * visual);
-					int q = Convert.ToInt32(Bottom + 0.3 * visual);
-					int bP = Convert.ToInt32(bTop + 0.3 * bVisual);
-					int Q = Convert.ToInt32(bBottom + 0.3 * bVisual);
 
 
 					return true;
@@ -3354,9 +3344,8 @@ namespace BRIRETO
 				}
 
 			}
-			catch (System.Exception err)
+			catch (System.Exception)
 			{
-				string msg = err.Message;
 			}
 			return true;
 		}
