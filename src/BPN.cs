@@ -69,9 +69,9 @@ namespace BRIRETO
                 }
                 INVALID = false;
 
-                LY mLY = null;
+                Layer mLY = null;
                 ArrayList mList = new ArrayList();
-                ND mND = null;
+                Node mND = null;
                 DataRow mRow;
                 DataTable mTable = new DataTable(mNetworkTableName);
                 DataColumn[] mColumns = SetDataColumnNames(mNetworkTableName);
@@ -109,12 +109,12 @@ namespace BRIRETO
                 int y;
                 for (int mLayerIndex = 0; mLayerIndex < mLayerList.Count; mLayerIndex++)
                 {
-                    mLY = (LY)mLayerList[mLayerIndex];
+                    mLY = (Layer)mLayerList[mLayerIndex];
                     mList = mLY.NodeList;
 
                     for (y = 0; y < mList.Count; y++)
                     {
-                        mND = (ND)mList[y];
+                        mND = (Node)mList[y];
                         // The file must hold one row per node, or Rows[x] throws
                         // IndexOutOfRangeException. Rows are matched by position, not by any ID.
                         mRow = mTable.Rows[x];
@@ -149,7 +149,7 @@ namespace BRIRETO
         }
         /// <summary>
         /// Layer 0 holds the inputs, layers 1 to pTotalHiddenLayers the hidden nodes, and the last
-        /// layer the outputs, giving pTotalHiddenLayers + 2 layers. The third ND argument equals
+        /// layer the outputs, giving pTotalHiddenLayers + 2 layers. The third Node argument equals
         /// the node count of the layer before.
         /// </summary>
         public void BPN_Create
@@ -174,22 +174,22 @@ namespace BRIRETO
             mTotalHiddenNodesPerLayer = pTotalHiddenNodesPerLayer;
             mBiasValue = pBiasValue;
             mNetworkType = pNetworkType;
-            // Reset before any ND is created, so each network built here starts from the same
+            // Reset before any Node is created, so each network built here starts from the same
             // value.
-            ND.nID = 0;
+            Node.nID = 0;
 
             for (int x = 0; x < mTotalInputNodes; x++)
             {
-                mInputNodeList.Add(new ND(mLayerNumber, 1, 0));
+                mInputNodeList.Add(new Node(mLayerNumber, 1, 0));
             }
 
-            mLayerList.Add(new LY(mLayerNumber));
-            ((LY)mLayerList[mLayerNumber]).NodeList = mInputNodeList;
+            mLayerList.Add(new Layer(mLayerNumber));
+            ((Layer)mLayerList[mLayerNumber]).NodeList = mInputNodeList;
             mLayerNumber++;
             for (int x = 0; x < mTotalHiddenLayers; x++)
             {
-                mLayerList.Add(new LY(mLayerNumber));
-                mList = ((LY)mLayerList[mLayerNumber]).NodeList;
+                mLayerList.Add(new Layer(mLayerNumber));
+                mList = ((Layer)mLayerList[mLayerNumber]).NodeList;
                 for (int y = 0; y < mTotalHiddenNodesPerLayer; y++)
                 {
                     // The first hidden layer follows the inputs; every later hidden layer follows
@@ -202,21 +202,21 @@ namespace BRIRETO
                     {
                         mTotalPreviousNodes = mTotalHiddenNodesPerLayer;
                     }
-                    mList.Add(new ND(mLayerNumber, 2, mTotalPreviousNodes));
+                    mList.Add(new Node(mLayerNumber, 2, mTotalPreviousNodes));
                 }
                 mFirst = false;
-                ((LY)mLayerList[mLayerNumber]).NodeList = mList;
+                ((Layer)mLayerList[mLayerNumber]).NodeList = mList;
                 mLayerNumber++;
             }
 
-            mLayerList.Add(new LY(mLayerNumber));
+            mLayerList.Add(new Layer(mLayerNumber));
             for (int x = 0; x < mTotalOutputNodes; x++)
             {
                 // Output nodes get the size of the last hidden layer as their third argument, or
                 // the input count when there is no hidden layer.
-                mOutputNodeList.Add(new ND(mLayerNumber, 3, mFirst ? mTotalInputNodes : mTotalHiddenNodesPerLayer));
+                mOutputNodeList.Add(new Node(mLayerNumber, 3, mFirst ? mTotalInputNodes : mTotalHiddenNodesPerLayer));
             }
-            ((LY)mLayerList[mLayerNumber]).NodeList = mOutputNodeList;
+            ((Layer)mLayerList[mLayerNumber]).NodeList = mOutputNodeList;
         }
 
         /// <summary>
@@ -239,22 +239,22 @@ namespace BRIRETO
 
             for (mLayer = 1; mLayer < TotalLayer; mLayer++)
             {
-                LY mPreviousLayer = (LY)mLayerList[(mLayer - 1)];
+                Layer mPreviousLayer = (Layer)mLayerList[(mLayer - 1)];
                 mPreviousNodeList = mPreviousLayer.NodeList;
 
-                LY mLY = (LY)mLayerList[mLayer];
+                Layer mLY = (Layer)mLayerList[mLayer];
                 mList = mLY.NodeList;
                 TotalNode = mList.Count;
                 for (mNode = 0; mNode < TotalNode; mNode++)
                 {
-                    ND mND = (ND)mList[mNode];
+                    Node mND = (Node)mList[mNode];
                     mLinks = mND.LinkList;
                     TotalLink = mLinks.Count;
                     mSum = 0;
                     for (mLink = 0; mLink < TotalLink; mLink++)
                     {
-                        ND mPreviousND = (ND)mPreviousNodeList[mLink];
-                        LK mLK = (LK)mND.LinkList[mLink];
+                        Node mPreviousND = (Node)mPreviousNodeList[mLink];
+                        Link mLK = (Link)mND.LinkList[mLink];
                         mSum += (mPreviousND.NodeValue) * (mLK.LinkWeight);
                     }
                     // Logistic activation: a sum of 0 gives 0.5, and large positive or negative
@@ -270,15 +270,15 @@ namespace BRIRETO
         /// </summary>
         public void BackPropagate()
         {
-            ArrayList mList,    // contains the ND (node) objects of the current layer
-                mPreviousNodeList,  // contains the ND (node) objects of the previous layer
-                mLinks;    // contains the LK (link) objects of the current node
+            ArrayList mList,    // contains the Node objects of the current layer
+                mPreviousNodeList,  // contains the Node objects of the previous layer
+                mLinks;    // contains the Link objects of the current node
 
-            LY mLY,     // i-th layer to be processed
+            Layer mLY,     // i-th layer to be processed
                 mPreviousLayer; // (i-1)th layer that is processed prior to the i-th layer
 
-            LK mLK;     // link between node, and weight object
-            ND mND,   //current node
+            Link mLK;     // link between node, and weight object
+            Node mND,   //current node
                 mPreviousND, // node of a previous layer that is connected to the current node
                 mOutputND;
 
@@ -294,7 +294,7 @@ namespace BRIRETO
 
             for (mLayerIndex = 0; mLayerIndex < mOutputNodeList.Count; mLayerIndex++)
             {
-                mOutputND = (ND)mOutputNodeList[mLayerIndex];
+                mOutputND = (Node)mOutputNodeList[mLayerIndex];
                 mValue = mOutputND.TargetValue - mOutputND.NodeValue;
                 // With a target of 1 and an output of 0.8, this gives 0.2 * 0.8 * 0.2 = 0.032.
                 mOutputND.OutputError = mValue * mOutputND.NodeValue * (1 - mOutputND.NodeValue);
@@ -306,14 +306,14 @@ namespace BRIRETO
             // OutputError because no update reads it.
             for (mLayerIndex = (mLayerList.Count - 1); mLayerIndex > 1; mLayerIndex--)
             {
-                mPreviousLayer = (LY)mLayerList[(mLayerIndex - 1)];
+                mPreviousLayer = (Layer)mLayerList[(mLayerIndex - 1)];
                 mPreviousNodeList = mPreviousLayer.NodeList;
-                mLY = (LY)mLayerList[mLayerIndex];
+                mLY = (Layer)mLayerList[mLayerIndex];
                 mList = mLY.NodeList;
 
                 for (mNodeIndex = 0; mNodeIndex < mPreviousNodeList.Count; mNodeIndex++)
                 {
-                    mPreviousND = (ND)mPreviousNodeList[mNodeIndex];
+                    mPreviousND = (Node)mPreviousNodeList[mNodeIndex];
                     mSum = 0;
 
                     mValue = (mPreviousND.NodeValue)
@@ -321,11 +321,11 @@ namespace BRIRETO
 
                     for (mListIndex = 0; mListIndex < mList.Count; mListIndex++)
                     {
-                        mND = (ND)mList[mListIndex];
+                        mND = (Node)mList[mListIndex];
                         mLinks = mND.LinkList;
                         // The link at mNodeIndex is the one from mPreviousND, following the same
                         // pairing as the forward pass.
-                        mLK = (LK)mLinks[mNodeIndex];
+                        mLK = (Link)mLinks[mNodeIndex];
                         mSum += (mLK.LinkWeight * mND.OutputError);
                     }
                     mPreviousND.OutputError = mValue * mSum;
@@ -335,18 +335,18 @@ namespace BRIRETO
             // Goes down to layer 1, so the links coming from the inputs are updated too.
             for (mLayerIndex = (mLayerList.Count - 1); mLayerIndex > 0; mLayerIndex--)
             {
-                mPreviousLayer = (LY)mLayerList[(mLayerIndex - 1)];
+                mPreviousLayer = (Layer)mLayerList[(mLayerIndex - 1)];
                 mPreviousNodeList = mPreviousLayer.NodeList;
-                mLY = (LY)mLayerList[mLayerIndex];
+                mLY = (Layer)mLayerList[mLayerIndex];
                 mList = mLY.NodeList;
                 for (mListIndex = 0; mListIndex < mList.Count; mListIndex++)
                 {
-                    mND = (ND)mList[mListIndex];
+                    mND = (Node)mList[mListIndex];
                     mLinks = mND.LinkList;
                     for (mLinkIndex = 0; mLinkIndex < mLinks.Count; mLinkIndex++)
                     {
-                        mLK = (LK)mLinks[mLinkIndex];
-                        mPreviousND = (ND)mPreviousNodeList[mLinkIndex];
+                        mLK = (Link)mLinks[mLinkIndex];
+                        mPreviousND = (Node)mPreviousNodeList[mLinkIndex];
                         // Each weight moves by the learning rate times this node's error times the
                         // value of the node it reads from.
                         mLK.LinkWeight += mLearningRate * mND.OutputError * mPreviousND.NodeValue;

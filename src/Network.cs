@@ -88,9 +88,9 @@ namespace BRIRETO
 			}
 
 			string OutputString = "";
-			LY LayerWork;
+			Layer LayerWork;
 			ArrayList LayerNodeList = new ArrayList();
-			ND NodeWork;
+			Node NodeWork;
 			DataRow DataRowWork;
 			DataTable NetworkTable = new DataTable(mNetworkTableName);
 			DataColumn[] FULLCOL = SetDataColumnNames(mNetworkTableName);
@@ -117,11 +117,11 @@ namespace BRIRETO
 			// node order.
 			for (int i = 0; i < mLayerList.Count; i++)
 			{
-				LayerWork = (LY)mLayerList[i];
+				LayerWork = (Layer)mLayerList[i];
 				LayerNodeList = LayerWork.NodeList;
 				for (int j = 0; j < LayerNodeList.Count; j++)
 				{
-					NodeWork = (ND)LayerNodeList[j];
+					NodeWork = (Node)LayerNodeList[j];
 					DataRowWork = NetworkTable.NewRow();
 					DataRowWork["NodeType"] = NodeWork.NodeType;
 					DataRowWork["NodeKey"] = NodeWork.NodeKey;
@@ -141,10 +141,10 @@ namespace BRIRETO
 		/// </summary>
 		public void InputOneBitPatternToNetwork(string pBitmap)
 		{
-			ND NodeWork;
+			Node NodeWork;
 			for (int i = 0; i < mTotalInputNodes; i++)
 			{
-				NodeWork = (ND)mInputNodeList[i];
+				NodeWork = (Node)mInputNodeList[i];
 				if (pBitmap.Substring(i, 1) == "0")
 				{ NodeWork.NodeValue = 0; } 
 				else
@@ -153,13 +153,13 @@ namespace BRIRETO
 		}
 		public void SetNetworkInputValue(int pIndex, double pValue)
 		{
-			ND NodeWork = (ND) mInputNodeList[pIndex];
+			Node NodeWork = (Node) mInputNodeList[pIndex];
 			NodeWork.NodeValue = pValue;
 		}
 
 		public void SetNetworkOutputValue(int pIndex, double pValue)
 		{
-			ND NodeWork = (ND) mOutputNodeList[pIndex];
+			Node NodeWork = (Node) mOutputNodeList[pIndex];
 			NodeWork.NodeValue = pValue;
 		}
 
@@ -168,21 +168,21 @@ namespace BRIRETO
 		/// </summary>
 		public void SetNetworkOutputTargetValue(int pIndex, double pValue)
 		{
-			ND NodeWork;
+			Node NodeWork;
 			for (int i = 0; i < mTotalOutputNodes; i++)
 			{
-				NodeWork = (ND) mOutputNodeList[i];
+				NodeWork = (Node) mOutputNodeList[i];
 				if (NodeWork.TargetValue != 0)
 				{
 					NodeWork.TargetValue = 0;
 				}
 			}
-			NodeWork = (ND) mOutputNodeList[pIndex];
+			NodeWork = (Node) mOutputNodeList[pIndex];
 			NodeWork.TargetValue = pValue;
 		}
 		public void SetNetworkOutputDescription(int pIndex, string pDescription)
 		{
-			ND NodeWork = (ND) mOutputNodeList[pIndex];
+			Node NodeWork = (Node) mOutputNodeList[pIndex];
 			NodeWork.TargetDescription = pDescription;
 		}
 		/// <summary>
@@ -191,7 +191,7 @@ namespace BRIRETO
 		/// </summary>
 		public void SetWinnerDisqualify(int pIndex)
 		{
-			ND NodeWork = (ND) mOutputNodeList[pIndex];
+			Node NodeWork = (Node) mOutputNodeList[pIndex];
 			NodeWork.TargetDescription = "X";
 		}
 		/// <summary>
@@ -200,10 +200,10 @@ namespace BRIRETO
 		/// </summary>
 		public void InitializeNetworkDescriptions()
 		{
-			ND NodeWork = (ND) mOutputNodeList[0];
+			Node NodeWork = (Node) mOutputNodeList[0];
 			for (int i = 0; i < mTotalOutputNodes; i++)
 			{
-				NodeWork = (ND) mOutputNodeList[i];
+				NodeWork = (Node) mOutputNodeList[i];
 				if (NodeWork.TargetDescription.Trim().Length > 0)
 				{ NodeWork.TargetDescription = ""; }
 			}
@@ -215,14 +215,14 @@ namespace BRIRETO
 		/// </summary>
 		public int GetNetworkOutputWithHighestValue()
 		{		
-			ND NodeWork = (ND) mOutputNodeList[0];
+			Node NodeWork = (Node) mOutputNodeList[0];
 			int   Result = 0;
 			double WinningValue = NodeWork.NodeValue;
 			int i = 0;
 
 			for (i = 0; i < mOutputNodeList.Count; i++)
 			{ 
-				NodeWork = (ND) mOutputNodeList[i];
+				NodeWork = (Node) mOutputNodeList[i];
 				if (NodeWork.NodeValue > WinningValue)
 				{
 					Result = i;
@@ -238,13 +238,13 @@ namespace BRIRETO
 		/// </summary>
 		public int GetWinnerQualify(ref double pNodeValue)
 		{
-			ND NodeWork = (ND)mOutputNodeList[0];
+			Node NodeWork = (Node)mOutputNodeList[0];
 			int WinningNodeIndex = -1;
 			double WinningValue = -1;
 
 			for (int i = 0; i < mTotalOutputNodes; i++)
 			{
-				NodeWork = (ND)mOutputNodeList[i];
+				NodeWork = (Node)mOutputNodeList[i];
 				if (NodeWork.NodeValue > WinningValue
 					&& NodeWork.TargetDescription.Trim().Length == 0)
 				{
@@ -261,13 +261,13 @@ namespace BRIRETO
 		/// </summary>
 		public double GetNetworkOutputWithHighestValueValue()
 		{		
-			ND NodeWork = (ND) mOutputNodeList[0];
+			Node NodeWork = (Node) mOutputNodeList[0];
 			double   Result = 0;
 			int i = 0;
 
 			for (i = 0; i < mTotalOutputNodes; i++)
 			{ 
-				NodeWork = (ND) mOutputNodeList[i];
+				NodeWork = (Node) mOutputNodeList[i];
 				if (NodeWork.NodeValue > Result)
 				{
 					Result = NodeWork.NodeValue;
@@ -277,23 +277,23 @@ namespace BRIRETO
 		}
 		public double GetNetworkOutputValue(int pIndex)
 		{		
-			ND NodeWork = (ND) mOutputNodeList[pIndex];
+			Node NodeWork = (Node) mOutputNodeList[pIndex];
 			return NodeWork.NodeValue;
 		}
 		public string GetNetworkOutputDescription(int pIndex)
 		{		
-			ND NodeWork = (ND) mOutputNodeList[pIndex];
+			Node NodeWork = (Node) mOutputNodeList[pIndex];
 			return NodeWork.TargetDescription;
 		}
 	
 		public void DumpOutputValues()
 		{
-			ND NodeWork;
+			Node NodeWork;
 			string s = "";
 
 			for (int i = 0; i < mOutputNodeList.Count; i++)
 			{
-				NodeWork = (ND)mOutputNodeList[i]; 
+				NodeWork = (Node)mOutputNodeList[i]; 
 				s = s + i.ToString() + ":" + 
 					Convert.ToString(Math.Round(NodeWork.NodeValue, 5)); 
 			}

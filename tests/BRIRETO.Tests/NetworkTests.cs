@@ -128,15 +128,15 @@ namespace BRIRETO.Tests
 		[Fact]
 		public void LinkWeightsRoundTripThroughTheirText()
 		{
-			ND node = new ND(1, 2, 3);
+			Node node = new Node(1, 2, 3);
 			string weights = node.CompressLinkWeightList();
-			ND copy = new ND(1, 2, 3);
+			Node copy = new Node(1, 2, 3);
 			copy.ExpandLinkWeightList(weights);
 
 			Assert.Equal(3, weights.Split('/').Length - 1);
 			for (int i = 0; i < 3; i++)
 			{
-				Assert.Equal(((LK)node.LinkList[i]).LinkWeight, ((LK)copy.LinkList[i]).LinkWeight, 14);
+				Assert.Equal(((Link)node.LinkList[i]).LinkWeight, ((Link)copy.LinkList[i]).LinkWeight, 14);
 			}
 		}
 

@@ -1,6 +1,6 @@
 namespace BRIRETO
 {
-	public class LK
+	public class Link
 	{
 		private int mLinkKey;
 		public double LinkWeight;
@@ -11,7 +11,7 @@ namespace BRIRETO
 		/// <summary>
 		/// Keys come from one process-wide counter; weights start random in (-1, 1).
 		/// </summary>
-		public LK()
+		public Link()
 		{
 			mLinkKey = lID++;
 

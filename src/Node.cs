@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace BRIRETO
 {
-	public class ND
+	public class Node
 	{
 		public static int nID = 0;
 		public double NodeValue;
@@ -25,17 +25,17 @@ namespace BRIRETO
 		/// Each node takes the next process-wide key, joins the shared CompleteNodeList and starts
 		/// with pLinks random links.
 		/// </summary>
-		public ND(int pNodeLayer, int pNodeType, int pLinks)
+		public Node(int pNodeLayer, int pNodeType, int pLinks)
 		{
 			mNodeKey = nID++;
 			mNodeLayer = pNodeLayer;
 			mNodeType = pNodeType;
 			NodeValue = 0;
 			mOutputError = 0;
-			ND.CompleteNodeList.Add(this);
+			Node.CompleteNodeList.Add(this);
 			for (int i = 0; i < pLinks; i++)
 			{
-				mLinkList.Add(new LK());
+				mLinkList.Add(new Link());
 			}
         }
         /// <summary>
@@ -45,10 +45,10 @@ namespace BRIRETO
         public string CompressLinkWeightList()
         {
             string sLinkWeightList = "";
-            LK LinkWork;
+            Link LinkWork;
             for (int i = 0; i < mLinkList.Count; i++)
             {
-                LinkWork = (LK)mLinkList[i];
+                LinkWork = (Link)mLinkList[i];
                 sLinkWeightList += LinkWork.LinkWeight.ToString(CultureInfo.InvariantCulture) + "/";
             }
             return sLinkWeightList;
@@ -60,7 +60,7 @@ namespace BRIRETO
 		/// </summary>
 		public void ExpandLinkWeightList(string pLinkWeightList)
 		{
-			LK LinkWork;
+			Link LinkWork;
 			string WorkString = "";
 			int BeginPosition = -1;
 			int EndPosition = 0;
@@ -68,7 +68,7 @@ namespace BRIRETO
 			{
 				for (int i = 0; i < mLinkList.Count; i++)
 				{
-					LinkWork = (LK)mLinkList[i];
+					LinkWork = (Link)mLinkList[i];
 					// Steps past the previous "/"; the first pass starts at 0.
 					BeginPosition++;
 					EndPosition = pLinkWeightList.IndexOf("/", BeginPosition);

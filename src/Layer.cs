@@ -5,12 +5,12 @@ namespace BRIRETO
 	/// <summary>
 	/// Holds one layer's nodes; saving walks these lists in order.
 	/// </summary>
-	public class LY
+	public class Layer
 	{
 		private ArrayList mNodeList = new ArrayList();
 		private int mLayerNumber;
 
-		public LY(int lLayerNumber)
+		public Layer(int lLayerNumber)
 		{
 			mLayerNumber = lLayerNumber;
 		}
