@@ -1048,10 +1048,6 @@ namespace BRIRETO
 
 		public bool Matched( string pKernal, string pRule )
 		{
-			// create the local copy of the rules form the grid
-			string w = pKernal;
-			string l = pRule;
-
 			char currchar = ' ';
 			char ruleschar = ' ';
 
@@ -1060,10 +1056,10 @@ namespace BRIRETO
 			bool condition = true;
 
 			// loop through the length of the grid
-			for( int x = 0, stop = l.Length; x < stop; x ++ )
+			for( int x = 0, stop = pRule.Length; x < stop; x ++ )
 			{
-				currchar = Char.Parse( w.Substring( x, 1 ) );
-				ruleschar = Char.Parse( l.Substring( x, 1 ) );
+				currchar = Char.Parse( pKernal.Substring( x, 1 ) );
+				ruleschar = Char.Parse( pRule.Substring( x, 1 ) );
 
 				// if a character is X then it doesn't matter what value is there so just count it
 				if( ruleschar == 'X' )
@@ -1153,8 +1149,8 @@ namespace BRIRETO
 			// if the picture is bigger than the logical frame then we need to cut it down
 
 			// calc the x and y ratios between the physical and logical arrays
-			double xRatio = ( double )( ( double ) hugestride / ( double ) xLogicalEntry );
-			double yRatio = ( double )( ( double ) hugestride / ( double ) yLogicalEntry );
+			double xRatio = ( double ) hugestride / xLogicalEntry;
+			double yRatio = ( double ) hugestride / yLogicalEntry;
 
 			bool blackFound;
 
@@ -1181,9 +1177,9 @@ namespace BRIRETO
 			// Math.Round uses banker's rounding, so a block edge that falls exactly on .5 rounds
 			// to the even neighbour.
 			int nLogicalLeftX		= ( int ) System.Math.Round( ( double ) x * xRatio );
-			int nLogicalRightX		= ( int ) System.Math.Round( ( double ) ( x * xRatio + xRatio ) );
+			int nLogicalRightX		= ( int ) System.Math.Round( x * xRatio + xRatio );
 			int nLogicalTopY		= ( int ) System.Math.Round( ( double ) y * yRatio );
-			int nLogicalBottomY		= ( int ) System.Math.Round( ( double ) ( y * yRatio + yRatio ) );
+			int nLogicalBottomY		= ( int ) System.Math.Round( y * yRatio + yRatio );
 
 			// calculate boundaries on who will go in logical point
 			int nBlackCount = 0;

@@ -506,9 +506,8 @@ namespace BRIRETO
 				}
 				return true;
 			}
-			catch(Exception Ex)
+			catch(Exception)
 			{
-				string Error=Ex.Message;
 				return false;
 			}
 		}
@@ -572,9 +571,8 @@ namespace BRIRETO
 				}
 
 			}
-			catch(Exception Ex)
+			catch(Exception)
 			{
-				string Error=Ex.Message;
 				return false;
 			}
 			return true;
@@ -671,9 +669,8 @@ namespace BRIRETO
 				ResetCoordinateOriented(pOrientation, pMirror, ref x2, ref y2, ref p, ref y1);
 				return Dash;
 			}
-			catch(Exception Ex)
+			catch(Exception)
 			{
-				string Error=Ex.Message;
 				return -1;
 			}
 		}

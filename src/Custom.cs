@@ -126,14 +126,10 @@ namespace BRIRETO
                 {
                     pElement.ElementReset();
                 }
-                bool bl = CS.BreakTopRight(0.1M, 0.5M);
-                if (bl) pElement.ElementReset();
-                bool br = CS.BreakTopLeft(0.1M, 0.5M);
-                if (!br) pElement.ElementReset();
-                bool bil = CS.BreakBottomLeft(0.33M * CS.Height, 0.5M);
-                if (bil) pElement.ElementReset();
-                bool brl = CS.BreakBottomRight(0.1M, 0.5M);
-                if (brl) pElement.ElementReset();
+                if (CS.BreakTopRight(0.1M, 0.5M)) pElement.ElementReset();
+                if (!CS.BreakTopLeft(0.1M, 0.5M)) pElement.ElementReset();
+                if (CS.BreakBottomLeft(0.33M * CS.Height, 0.5M)) pElement.ElementReset();
+                if (CS.BreakBottomRight(0.1M, 0.5M)) pElement.ElementReset();
                 if (CS.Width > 0.4 * CS.Height) 
                 {
                     pElement.ElementReset();

@@ -990,16 +990,16 @@ namespace BRIRETO
                 {
 
                     // Set
-                    double tv = Brightness;
+                    double lOriginalBrightness = Brightness;
 
                     // Barcode retries step brightness up by 0.3 from the current value, for up to
-                    // ten passes (tv to tv + 2.7). Example: 7 gives 7.0, 7.3, ... 9.7. The setter
-                    // caps values at 9.9.
-                    for (double pv = tv; pv < tv + 3; pv += 0.3)
+                    // ten passes (from the original value to 2.7 above it). Example: 7 gives 7.0, 7.3,
+                    // ... 9.7. The setter caps values at 9.9.
+                    for (double lBrightness = lOriginalBrightness; lBrightness < lOriginalBrightness + 3; lBrightness += 0.3)
                     {
 
                         // Load
-                        Brightness = pv;
+                        Brightness = lBrightness;
 
                         // Process Text
                         this.ProcessBarcode();
@@ -1015,7 +1015,7 @@ namespace BRIRETO
                     }
 
                     // Restore
-                    Brightness = tv;
+                    Brightness = lOriginalBrightness;
 
                 }
 
@@ -1327,10 +1327,10 @@ namespace BRIRETO
 				SG.DebugTime("Start Analysis");
 
 				// Counters
-				int i1=0;
-				int i2=0;
-				int i3=0;
-				int i4=0;
+				int iSectionCount=0;
+				int iRowCount=0;
+				int iWordCount=0;
+				int iCharacterCount=0;
 
 				// Process Characters
 				foreach (Page.Section S in SG.PG.SectionList)
@@ -1353,7 +1353,7 @@ namespace BRIRETO
 								// Analyze
 								this.AnalyzeOCR(E.HashTableIndex,E);
 
-								i4++;
+								iCharacterCount++;
 
 							}
 
@@ -1369,11 +1369,11 @@ namespace BRIRETO
 							// Customize 2
 							CS.Customize2(W);
 
-							// i4 counts characters across the whole page, so progress grows
-							// steadily across words.
-							ComputeProgress(i4,SG.PG.ColumnCount);
+							// The character count runs across the whole page, so progress grows steadily
+							// across words.
+							ComputeProgress(iCharacterCount,SG.PG.ColumnCount);
 
-							i3++;
+							iWordCount++;
 
 							// Abort is checked once per word. Returning here skips text assembly,
 							// so mText stays empty, and finally still sets progress to 100.
@@ -1386,14 +1386,14 @@ namespace BRIRETO
 
 						}
 
-						i2++;
+						iRowCount++;
 
 					}
 
 					// Set
-					mTextCount=i4;
+					mTextCount=iCharacterCount;
 
-					i1++;
+					iSectionCount++;
 
 				}
 

@@ -436,9 +436,8 @@ namespace BRIRETO
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
-                        String msg = e.Message;
                     }
                 }
             }
