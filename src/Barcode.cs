@@ -225,7 +225,7 @@ namespace BRIRETO
                     if (!IsValid_Codabar(RS))
                     {
                         RS.Deleted          =   true;
-                        RS.StatusCode       =   1;
+                        RS.StatusCode       =   (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage    =   "Invalid Barcode";
                         continue;
                     }
@@ -305,7 +305,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -357,7 +357,7 @@ namespace BRIRETO
             RowStatisticBar.Character CH = pCH;
             char result = mErrorCharacter;
             int type = (int)CharacterTypes.DataCharacter;
-            CH.StatusCode = 0;
+            CH.StatusCode = (int) StatusCodes.No_Error;
             try
             {
                 switch (CH.BinaryValues)
@@ -427,7 +427,7 @@ namespace BRIRETO
                         type = (int)CharacterTypes.StartCharacter;
                         break;
                     default:
-                        CH.StatusCode     = 2;
+                        CH.StatusCode     = (int) StatusCodes.Unable_To_Translate;
                         CH.StatusMessage  = "Invalid character";
                         break;
                 }
@@ -439,7 +439,7 @@ namespace BRIRETO
             }
             catch (Exception e)
             {
-                CH.StatusCode     = 2;
+                CH.StatusCode     = (int) StatusCodes.Unable_To_Translate;
                 CH.StatusMessage  = "Invalid character";
                 throw (new Errors.GF_Exception(e.Message));
             }
@@ -478,7 +478,7 @@ namespace BRIRETO
                     if (!IsValid_Code93(RS))
                     {
                         RS.Deleted          =   true;
-                        RS.StatusCode       =   1;
+                        RS.StatusCode       =   (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage    =   "Barcode is not Code93";
                         continue;
                     }
@@ -557,7 +557,7 @@ namespace BRIRETO
                         for (int i = 0; i < RS.Characters.Count; i++)
                         {
                             CH = (RowStatisticBar.Character)RS.Characters[i];
-                            if (CH.CharacterType != (int)CharacterTypes.DataCharacter || CH.StatusCode == 2) continue;
+                            if (CH.CharacterType != (int)CharacterTypes.DataCharacter || CH.StatusCode == (int) StatusCodes.Unable_To_Translate) continue;
                             pair = pair + CH.CharacterUnit;
                             if (pair.Length == 1 && CH.CheckSum >= 43) continue;
                             RS.BarcodeValue = RS.BarcodeValue + (pair.Length == 1 ? pair : InterpretExtended_Code39(pair));
@@ -569,7 +569,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -642,13 +642,13 @@ namespace BRIRETO
 
             if (CH1.CheckSum != RS.CheckSum)
             {
-                RS.StatusCode       =   5;
+                RS.StatusCode       =   (int) StatusCodes.Invalid_CheckSum_Value;
                 RS.StatusMessage    =   "Invalid checksum value " + CH1.CheckSum.ToString() + ". Expected " + RS.CheckSum.ToString();
                 return (RS.StatusCode);
             }
             if (CH2.CheckSum != RS.CheckSum2)
             {
-                RS.StatusCode       =   5;
+                RS.StatusCode       =   (int) StatusCodes.Invalid_CheckSum_Value;
                 RS.StatusMessage    =   "Invalid checksum value " + CH2.CheckSum.ToString() + ". Expected " + RS.CheckSum2.ToString();
                 return (RS.StatusCode);
             }
@@ -671,7 +671,7 @@ namespace BRIRETO
             }
             else
             {
-                CH.StatusCode = 8;
+                CH.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                 CH.StatusMessage = "Invalid Start Character";
                 return (CH.StatusCode);
             }
@@ -683,7 +683,7 @@ namespace BRIRETO
             }
             else
             {
-                CH.StatusCode = 9;
+                CH.StatusCode = (int) StatusCodes.Invalid_Stop_Character;
                 CH.StatusMessage = "Invalid Stop Character";
                 return (CH.StatusCode);
             }
@@ -735,7 +735,7 @@ namespace BRIRETO
                 if (CH.CharacterType == (int)CharacterTypes.DataCharacter)
                 {
 
-                    if (CH.StatusCode == 2)
+                    if (CH.StatusCode == (int) StatusCodes.Unable_To_Translate)
                     {
 
                         if (mErrorCharacter.ToString().Trim().Length > 0)
@@ -770,7 +770,7 @@ namespace BRIRETO
             CH.CharacterUnit    =   mErrorCharacter;
             CH.CheckSum         =   0;
             CH.CharacterType    =   (int)CharacterTypes.DataCharacter;
-            CH.StatusCode = 0;
+            CH.StatusCode = (int) StatusCodes.No_Error;
             try
             {
                 switch (CH.BinaryValues)
@@ -971,7 +971,7 @@ namespace BRIRETO
                         CH.CheckSum = 0;
                         break;
                     default:
-                        CH.StatusCode     = 2;
+                        CH.StatusCode     = (int) StatusCodes.Unable_To_Translate;
                         CH.StatusMessage  = "Invalid character string: " + CH.BinaryValues;
                         break;
                 }
@@ -979,7 +979,7 @@ namespace BRIRETO
             }
             catch (Exception e)
             {
-                CH.StatusCode     = 2;
+                CH.StatusCode     = (int) StatusCodes.Unable_To_Translate;
                 CH.StatusMessage  = "Unable to Translate Character: " + e.Message;
                 throw (new Errors.GF_Exception(e.Message));
             }
@@ -1015,7 +1015,7 @@ namespace BRIRETO
                     if (!IsValid_EAN13(RS))
                     {
                         RS.Deleted          =   true;
-                        RS.StatusCode       =   1;
+                        RS.StatusCode       =   (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage    =   "Barcode is not EAN13";
                         continue;
                     }
@@ -1081,7 +1081,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -1238,7 +1238,7 @@ namespace BRIRETO
             int z1 = (10 - ((odd_total + even_total + y1) % 10)) % 10;
             if (RS.CheckSum != z1)
             {
-                RS.StatusCode       =   5;
+                RS.StatusCode       =   (int) StatusCodes.Invalid_CheckSum_Value;
                 RS.StatusMessage    =   "Invalid Checksum value " + z1.ToString() + ". Expected " + RS.CheckSum.ToString();
             }
             return (RS.StatusCode);
@@ -1258,14 +1258,14 @@ namespace BRIRETO
 
             if (RS.Characters.Count != 15)
             {
-                RS.StatusCode   =   4;
+                RS.StatusCode   =   (int) StatusCodes.Undefined_Barcode;
                 RS.StatusMessage    =   "Undefined";
                 return (RS.StatusCode);
             }
             RowStatisticBar.Character CH = (RowStatisticBar.Character)RS.Characters[0];
             if (CH.CharacterType != (int)CharacterTypes.StartStopCharacter)
             {
-                RS.StatusCode       = 8;
+                RS.StatusCode       = (int) StatusCodes.Invalid_Start_Character;
                 RS.StatusMessage    = "Invalid Start Character";
                 return (RS.StatusCode);
             }
@@ -1273,7 +1273,7 @@ namespace BRIRETO
             CH = (RowStatisticBar.Character)RS.Characters[RS.Characters.Count-1];
             if (CH.CharacterType != (int)CharacterTypes.StartStopCharacter)
             {
-                RS.StatusCode       = 9;
+                RS.StatusCode       = (int) StatusCodes.Invalid_Stop_Character;
                 RS.StatusMessage    = "Invalid Stop Character";
                 return (RS.StatusCode);
             }
@@ -1283,7 +1283,7 @@ namespace BRIRETO
                 CH = (RowStatisticBar.Character)RS.Characters[x];
                 if (CH.CharacterType != (int)CharacterTypes.DataCharacter )
                 {
-                    RS.StatusCode = 10;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Data_Character;
                     RS.StatusMessage = "Invalid Data Character";
                 }
                 else
@@ -1305,7 +1305,7 @@ namespace BRIRETO
                         else
                         {
                             RS.BarcodeValue = RS.BarcodeValue + mErrorCharacter;
-                            RS.StatusCode = 10;
+                            RS.StatusCode = (int) StatusCodes.Invalid_Data_Character;
                             RS.StatusMessage = "Invalid System Digit";
                         }
                     }
@@ -1319,7 +1319,7 @@ namespace BRIRETO
             CH = (RowStatisticBar.Character)RS.Characters[7];
             if (CH.CharacterType != (int)CharacterTypes.SentinalCharacter )
             {
-                RS.StatusCode = 10;
+                RS.StatusCode = (int) StatusCodes.Invalid_Data_Character;
                 RS.StatusMessage = "Invalid Sentinal Value";
             }
             for (int x = 8; x <= 12; x++)
@@ -1327,7 +1327,7 @@ namespace BRIRETO
                 CH = (RowStatisticBar.Character)RS.Characters[x];
                 if (CH.CharacterType != (int)CharacterTypes.DataCharacter )
                 {
-                    RS.StatusCode = 10;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Data_Character;
                     RS.StatusMessage = "Invalid Data Character";
                 }
                 else
@@ -1530,7 +1530,7 @@ namespace BRIRETO
                     CH.Parity = parity3;
                     break;
                 default:
-                    CH.StatusCode = 2;
+                    CH.StatusCode = (int) StatusCodes.Unable_To_Translate;
                     CH.StatusMessage = "Unable to Translate Character";
                     break;
             }
@@ -2299,7 +2299,7 @@ namespace BRIRETO
                     if (!IsValid_2of5(RS))
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         continue;
                     }
                     try
@@ -2340,7 +2340,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -2675,7 +2675,7 @@ namespace BRIRETO
                 }
                 if (RS.CheckSum != Int32.Parse(CH1.CharacterValue))
                 {
-                    RS.StatusCode = 5;
+                    RS.StatusCode = (int) StatusCodes.Invalid_CheckSum_Value;
                     RS.StatusMessage = "Invalid CheckSum value. Checksum is " + CH1.CharacterValue + ", but expected " + RS.CheckSum.ToString();
                 }
                 RS.BarcodeValue = "";
@@ -2727,7 +2727,7 @@ namespace BRIRETO
                     if (!IsValid_2of5(RS))
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = "Barcode is not 2of5";
                         continue;
                     }
@@ -2833,7 +2833,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -2865,7 +2865,7 @@ namespace BRIRETO
 
                 if (CH.CharacterItems.Count != 4)
                 {
-                    RS.StatusCode = 8;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                     RS.StatusMessage = "Invalid Start Code";
                     return (false);
                 }
@@ -2876,7 +2876,7 @@ namespace BRIRETO
                 RowStatisticBar.CharacterItem SEG4 = (RowStatisticBar.CharacterItem)CH.CharacterItems[3];
                 if (!SEG1.Black || SEG2.Black || !SEG3.Black || SEG4.Black)
                 {
-                    RS.StatusCode = 8;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                     RS.StatusMessage = "Invalid Start Code";
                     return (false);
                 }
@@ -2893,7 +2893,7 @@ namespace BRIRETO
                         {
                             if (SEG1.Width >= SEG2.Width * 2)
                             {
-                                RS.StatusCode = 8;
+                                RS.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                                 RS.StatusMessage = "Invalid Start Code";
                                 return (false);
                             }
@@ -2905,7 +2905,7 @@ namespace BRIRETO
             }
             catch (Exception)
             {
-                RS.StatusCode = 1;
+                RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                 RS.StatusMessage = "Error validation start-stop codes";
                 return (false);
             }
@@ -2921,7 +2921,7 @@ namespace BRIRETO
 
                 if (CH.CharacterItems.Count != 3)
                 {
-                    RS.StatusCode = 8;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                     RS.StatusMessage = "Invalid Start Code";
                     return (false);
                 }
@@ -2930,7 +2930,7 @@ namespace BRIRETO
                 RowStatisticBar.CharacterItem SEG3 = (RowStatisticBar.CharacterItem)CH.CharacterItems[2];
                 if (!SEG1.Black || SEG2.Black || !SEG3.Black)
                 {
-                    RS.StatusCode = 8;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                     RS.StatusMessage = "Invalid Start Code";
                     return (false);
                 }
@@ -2939,7 +2939,7 @@ namespace BRIRETO
                 if (SEG1.Width < SEG2.Width * 2 ||
                     SEG1.Width < SEG3.Width * 2)
                 {
-                    RS.StatusCode = 8;
+                    RS.StatusCode = (int) StatusCodes.Invalid_Start_Character;
                     RS.StatusMessage = "Invalid Start Code";
                     return (false);
                 }
@@ -2947,7 +2947,7 @@ namespace BRIRETO
             }
             catch (Exception)
             {
-                RS.StatusCode = 1;
+                RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                 RS.StatusMessage = "Error validation start-stop codes";
                 return (false);
             }
@@ -3000,7 +3000,7 @@ namespace BRIRETO
                     if (!IsValid_Code128(RS))
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = "Barcode is not Code128";
                         continue;
                     }
@@ -3043,7 +3043,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -3081,7 +3081,7 @@ namespace BRIRETO
 
             RS.Characters.Clear();              // Used for When we have to reset because a 
             RS.BarcodeValue = "";               // narrow offset did not work out.
-            RS.StatusCode = 0;
+            RS.StatusCode = (int) StatusCodes.No_Error;
             RS.StatusMessage = "";
 
             for (int i = 0; i < RS.Items.Count; i++)
@@ -3155,7 +3155,7 @@ namespace BRIRETO
             CalculateCheckSum_Code128(RS);
             GetBarcodeValue_Code128(RS);
             if (RS.BarcodeValue.Trim().Length == 0 ||                // Did not translate
-                RS.StatusCode != 0)                                 // or narrow offset was off
+                RS.StatusCode != (int) StatusCodes.No_Error)                                 // or narrow offset was off
             {
                 return (-1);
             }
@@ -3190,7 +3190,7 @@ namespace BRIRETO
             }
             if (CC.CodeValue < 0)
             {
-                CH.StatusCode       = 2;
+                CH.StatusCode       = (int) StatusCodes.Unable_To_Translate;
                 CH.StatusMessage    = "Unable to Translate";
                 CH.CodeIndex        =   0;
                 return (CH.StatusCode);
@@ -3310,7 +3310,7 @@ namespace BRIRETO
                         CH.CharacterType = (int)CharacterTypes.StopCharacter;
                         break;
                     default:
-                        CH.StatusCode = 2;
+                        CH.StatusCode = (int) StatusCodes.Unable_To_Translate;
                         CH.StatusMessage = "Unable to translate character";
                         resultCode = CH.StatusCode;
                         break;
@@ -3350,7 +3350,7 @@ namespace BRIRETO
                 if (CH.CharacterType == (int)CharacterTypes.DataCharacter || CH.ActionType == (int)ActionTypes.Shift)
                 {
 
-                    if (CH.StatusCode == 2)
+                    if (CH.StatusCode == (int) StatusCodes.Unable_To_Translate)
                     {
 
                         if (mErrorCharacter.ToString().Trim().Length > 0)
@@ -3523,7 +3523,7 @@ namespace BRIRETO
             if (mCheckSum &&
                 RS.CheckSum != CH1.CodeIndex)
             {
-                RS.StatusCode       =   5;
+                RS.StatusCode       =   (int) StatusCodes.Invalid_CheckSum_Value;
                 RS.StatusMessage    =   "Invalid CheckSum Value";
             }
 
@@ -3770,7 +3770,7 @@ namespace BRIRETO
                     if (!IsValid_Code39(RS))
                     {
                         RS.Deleted = true;
-                        RS.StatusCode       =   1;
+                        RS.StatusCode       =   (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage    =   "Barcode is not Code39";
 				        continue;
                     }
@@ -3805,7 +3805,7 @@ namespace BRIRETO
                             // leaves the rest of the row's characters without wide flags.
                             if (CH.CharacterItems.Count < 3)
                             {
-                                CH.StatusCode = 2;
+                                CH.StatusCode = (int) StatusCodes.Unable_To_Translate;
                                 CH.StatusMessage="Invalid Character";
                                 break;
                             }
@@ -3885,15 +3885,15 @@ namespace BRIRETO
 						
 						// At least three characters are needed: start, one data character and
 						// stop.
-						if (total < 3 && RS.StatusCode == 0)
+						if (total < 3 && RS.StatusCode == (int) StatusCodes.No_Error)
 						{
-							RS.StatusCode = 7;
+							RS.StatusCode = (int) StatusCodes.Results_Less_Than_Three_Characters;
 							RS.StatusMessage = "Invalid length on results, must be at least 1 character";
 						}
 
 						CheckStartStop_Code39(RS);
 						if (mCheckSum == true &&
-							RS.StatusCode == 0)
+							RS.StatusCode == (int) StatusCodes.No_Error)
 						{
 							// The check character is the one before the stop. Its expected value
 							// is the sum of all other characters mod 43. Example: data A (10) and
@@ -3905,7 +3905,7 @@ namespace BRIRETO
 							int expectedCheckSum = GetCheckSum_Code39(RS.CheckSum-CH.CheckSum);
 							if (expectedCheckSum != CH.CheckSum)
 							{
-								RS.StatusCode = 5;
+								RS.StatusCode = (int) StatusCodes.Invalid_CheckSum_Value;
 								RS.StatusMessage="Checksum value was " + CH.CheckSum + ", expected " + expectedCheckSum;
 							}
 						}
@@ -3926,7 +3926,7 @@ namespace BRIRETO
                     catch (Exception e)
                     {
                         RS.Deleted = true;
-                        RS.StatusCode = 1;
+                        RS.StatusCode = (int) StatusCodes.Invalid_Barcode;
                         RS.StatusMessage = e.Message;
                         continue;
                     }
@@ -4005,15 +4005,15 @@ namespace BRIRETO
 
                     if (x == 0 && CH.CharacterType != (int)CharacterTypes.StartCharacter)
                     {
-                        CH.StatusCode = 6;
-                        RS.StatusCode = 6;
+                        CH.StatusCode = (int) StatusCodes.No_Astericks;
+                        RS.StatusCode = (int) StatusCodes.No_Astericks;
                         RS.StatusMessage="Astericks required before and after barcode";
 
                     }
                     if (x == total - 1 && CH.CharacterType != (int)CharacterTypes.StopCharacter)
                     {
-                        CH.StatusCode = 6;
-                        RS.StatusCode = 6;
+                        CH.StatusCode = (int) StatusCodes.No_Astericks;
+                        RS.StatusCode = (int) StatusCodes.No_Astericks;
                         RS.StatusMessage = "Astericks required before and after barcode";
                     }
                     if (x > 0 && x < total-1 && CH.CharacterValue == "*")
@@ -4093,7 +4093,7 @@ namespace BRIRETO
                 {
                     RowStatisticBar RS = (RowStatisticBar)SG.BarList[r];
                     s = (RS.BarcodeValue);
-                    if (RS.StatusCode == 0)
+                    if (RS.StatusCode == (int) StatusCodes.No_Error)
                     {
                         mText = mText + s;
                         if (s.Length > 0 && s[0] != ' ')
