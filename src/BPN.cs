@@ -180,7 +180,7 @@ namespace BRIRETO
 
             for (int x = 0; x < mTotalInputNodes; x++)
             {
-                mInputNodeList.Add(new Node(mLayerNumber, 1, 0));
+                mInputNodeList.Add(new Node(mLayerNumber, INPUT_NODE_TYPE, 0));
             }
 
             mLayerList.Add(new Layer(mLayerNumber));
@@ -202,7 +202,7 @@ namespace BRIRETO
                     {
                         mTotalPreviousNodes = mTotalHiddenNodesPerLayer;
                     }
-                    mList.Add(new Node(mLayerNumber, 2, mTotalPreviousNodes));
+                    mList.Add(new Node(mLayerNumber, LAYER_NODE_TYPE, mTotalPreviousNodes));
                 }
                 mFirst = false;
                 ((Layer)mLayerList[mLayerNumber]).NodeList = mList;
@@ -214,7 +214,7 @@ namespace BRIRETO
             {
                 // Output nodes get the size of the last hidden layer as their third argument, or
                 // the input count when there is no hidden layer.
-                mOutputNodeList.Add(new Node(mLayerNumber, 3, mFirst ? mTotalInputNodes : mTotalHiddenNodesPerLayer));
+                mOutputNodeList.Add(new Node(mLayerNumber, OUTPUT_NODE_TYPE, mFirst ? mTotalInputNodes : mTotalHiddenNodesPerLayer));
             }
             ((Layer)mLayerList[mLayerNumber]).NodeList = mOutputNodeList;
         }
