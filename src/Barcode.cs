@@ -2279,7 +2279,7 @@ namespace BRIRETO
         /// Decodes each row as 2 of 5. Characters start at items 0 and 7, at Count − 6, and at
         /// every tenth item from 16 up to before Count − 6. Example: with 32 items they start at 0,
         /// 7, 16 and 26. Only bars carry data: the first two bars of each character in
-        /// CharacterItemSort(1) order read as W, the others as N.
+        /// WidthDesc order read as W, the others as N.
         /// </summary>
         public void Process_2of5()
         {
@@ -2360,8 +2360,8 @@ namespace BRIRETO
         }
 
         /// <summary>
-        /// In each character, marks the first two items of the given colour in CharacterItemSort(1)
-        /// order as wide. It then restores CharacterItemSort(0) order so the items are read back in
+        /// In each character, marks the first two items of the given colour in WidthDesc
+        /// order as wide. It then restores SequenceAsc order so the items are read back in
         /// sequence. Flags are only ever set, never cleared.
         /// </summary>
         private void AssignBarWidth_2of5     (   RowStatisticBar pRS,
@@ -2385,7 +2385,7 @@ namespace BRIRETO
                 {
 
                     CH = (RowStatisticBar.Character)RS.Characters[x];
-                    CH.CharacterItems.Sort(new CharacterItemSort(1));
+                    CH.CharacterItems.Sort(new CharacterItemSort((int)CharacterItemSort.SortOrder.WidthDesc));
 
                     counter = 0;
                     for (int y = 0; y < CH.CharacterItems.Count; y++)
@@ -2398,7 +2398,7 @@ namespace BRIRETO
                             counter++;
                         }
                     }
-                    CH.CharacterItems.Sort(new CharacterItemSort(0));
+                    CH.CharacterItems.Sort(new CharacterItemSort((int)CharacterItemSort.SortOrder.SequenceAsc));
                 }
             }
             catch (Exception e)
@@ -3745,7 +3745,7 @@ namespace BRIRETO
         /// <summary>
         /// Decodes each row as Code 39. Every tenth item, starting with item 0, opens a character
         /// and is skipped, leaving nine elements per character. The first three items in
-        /// CharacterItemSort(1) order are wide and write two bits each, so a character has 12 bits.
+        /// WidthDesc order are wide and write two bits each, so a character has 12 bits.
         /// Returns the status of the last character decoded. mText is cleared here and then used
         /// for lookup messages, so SetText must run before Text is read.
         /// </summary>
@@ -3809,13 +3809,13 @@ namespace BRIRETO
                                 CH.StatusMessage="Invalid Character";
                                 break;
                             }
-                            CH.CharacterItems.Sort(new CharacterItemSort(1));	// sort by width
+                            CH.CharacterItems.Sort(new CharacterItemSort((int)CharacterItemSort.SortOrder.WidthDesc));	// sort by width
                             for (int x1 = 0; x1 < 3; x1++)
 							{
                                 SEG1 = (RowStatisticBar.CharacterItem)CH.CharacterItems[x1]; 
 								SEG1.Wide=true;
 							}
-						    CH.CharacterItems.Sort(new CharacterItemSort(0));	// sort back by original sequence
+						    CH.CharacterItems.Sort(new CharacterItemSort((int)CharacterItemSort.SortOrder.SequenceAsc));	// sort back by original sequence
 						}
 						
 						string bits = "";
