@@ -1344,7 +1344,7 @@ namespace BRIRETO
 
 							// Sort Vertical
 
-							W.ElementList.Sort(new Page.ElementSort(3));
+							W.ElementList.Sort(new Page.ElementSort((int)Page.ElementSort.SortOrder.X0));
 
 							// Process Elements
 							foreach (Page.ElementX E in W.ElementList)

@@ -999,7 +999,7 @@ namespace BRIRETO
                 m_section.SectionNumber = pNumber++;
             }
 
-            this.mSectionList.Sort(new SectionSort(0));
+            this.mSectionList.Sort(new SectionSort((int)SectionSort.SortOrder.SectionNumber));
         }
         /// <summary>
         /// Return a bitmap with Sections
@@ -1193,7 +1193,7 @@ namespace BRIRETO
 
                     pMaxCount = m_section.ElementList.Count;
                     // Seeding from the leftmost glyph lets each line grow left to right.
-                    m_section.ElementList.Sort(new ElementSort(3)); //  Sort elements by X0 
+                    m_section.ElementList.Sort(new ElementSort((int)ElementSort.SortOrder.X0)); //  Sort elements by X0 
                     pRowNumber = -1;
 
                     while (pLoop1)
@@ -1431,7 +1431,7 @@ namespace BRIRETO
                     }
                     // Assign the positions to the section
                     m_row.X0 = X0; m_row.Y0 = Y0; m_row.X1 = X1; m_row.Y1 = Y1; m_row.SetSize();
-                    m_row.ElementList.Sort(new ElementSort(3));
+                    m_row.ElementList.Sort(new ElementSort((int)ElementSort.SortOrder.X0));
                     m_row.SetPosition();
                     m_row.SetPrefix();
                 }
@@ -1459,7 +1459,7 @@ namespace BRIRETO
                 m_row.RowNumber = pNumber++;
             }
 
-            pSection.RowList.Sort(new SectionRowSort(0));
+            pSection.RowList.Sort(new SectionRowSort((int)SectionRowSort.SortOrder.RowNumber));
 
             return true;
         }
@@ -1730,7 +1730,7 @@ namespace BRIRETO
                 {	// Loop through all the sections
                       foreach (SectionRow  xpRow in xpSection.RowList)
                       {	// Loop through all the rows
-                          xpRow.ElementList.Sort(new ElementSort(3));	// Sort by X0 
+                          xpRow.ElementList.Sort(new ElementSort((int)ElementSort.SortOrder.X0));	// Sort by X0 
                           xpRow.SetPosition();
                           xpRow.SetPrefix();
 
@@ -1862,7 +1862,7 @@ namespace BRIRETO
                 m_word.WordNumber = pNumber++;
             }
 
-            pList.Sort(new WordSort(0));
+            pList.Sort(new WordSort((int)WordSort.SortOrder.WordNumber));
 
             return true;
         }
@@ -2050,14 +2050,14 @@ namespace BRIRETO
 
             if (pList.Count == 0) return false;
 
-            pList.Sort(new ElementSort(3));
+            pList.Sort(new ElementSort((int)ElementSort.SortOrder.X0));
 
             foreach (Element pElement in pList)
             {
                 pElement.ColumnNumber = pNumber++;
             }
 
-            pList.Sort(new ElementSort(2));
+            pList.Sort(new ElementSort((int)ElementSort.SortOrder.ColumnNumber));
 
             return true;
         }
