@@ -4478,7 +4478,7 @@ namespace BRIRETO
                         result = (char)ASCII.RS;
                         break;
                     case "%E":
-                        result = (char)ASCII.YS;
+                        result = (char)ASCII.US;
                         break;
                     case "%F":
                         result = (char)ASCII.SemiColon;
@@ -4772,8 +4772,7 @@ namespace BRIRETO
         /// </summary>
         private int GetCheckSum_Code39(int pTotal)
         {
-			int result = pTotal % 43;
-			return (result);
+			return pTotal % 43;
         }
         private void Recalculate(RowStatisticBar pRS)
         {
@@ -4901,7 +4900,7 @@ namespace BRIRETO
             FS = 28,
             GS = 29,
             RS = 30,
-            YS = 31,
+            US = 31,
             Space = 32,
             ExclamationMark = 33,
             DoubleQuote = 34,
