@@ -1176,9 +1176,9 @@ namespace BRIRETO
 		{
 			// Math.Round uses banker's rounding, so a block edge that falls exactly on .5 rounds
 			// to the even neighbour.
-			int nLogicalLeftX		= ( int ) System.Math.Round( ( double ) x * xRatio );
+			int nLogicalLeftX		= ( int ) System.Math.Round( x * xRatio );
 			int nLogicalRightX		= ( int ) System.Math.Round( x * xRatio + xRatio );
-			int nLogicalTopY		= ( int ) System.Math.Round( ( double ) y * yRatio );
+			int nLogicalTopY		= ( int ) System.Math.Round( y * yRatio );
 			int nLogicalBottomY		= ( int ) System.Math.Round( y * yRatio + yRatio );
 
 			// calculate boundaries on who will go in logical point

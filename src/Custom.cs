@@ -43,7 +43,7 @@ namespace BRIRETO
         private const int E_APOSTROPHE_VALUE = 39;
         private const int E_COMMA_VALUE = 44;
         private const int E_PLUS_VALUE = 43;
-        private const int E_HASH_VALUE = 45;
+        private const int E_DASH_VALUE = 45;
         private const int E_FORWARD_SLASH_VALUE = 47;
         private const int E_COLON_VALUE = 58;
         private const int E_SEMICOLON_VALUE = 59;
@@ -284,7 +284,7 @@ namespace BRIRETO
             System.Convert.ToChar(pElement.CodeValue).ToString();
             if (pWord.ElementList.Count == 1 && pElement.CodeValue == E_UNDERSCORE_VALUE)
             {
-                pElement.CodeValue = E_HASH_VALUE;
+                pElement.CodeValue = E_DASH_VALUE;
             }
         }
         /// <summary>
