@@ -831,7 +831,7 @@ namespace BRIRETO
 			int LeftCount = 0;
 			int RightCount = 0;
             
-			bool InevestigateValue = false;
+			bool InvestigateValue = false;
 			bool Value = false;
             
 			// Convert.ToInt32 on a double rounds halves to even. For height 45, 0.1 * 45 = 4.5
@@ -866,12 +866,12 @@ namespace BRIRETO
 					if (LeftCount < 2)
 					{
 						LeftCount = 0;
-						InevestigateValue = false;
+						InvestigateValue = false;
 						X0 = X;
 						while (X0 >= 0)
 						{
 							Value = pMatrix.GetIndexPixel(X0, y);
-							if (Value && !InevestigateValue)
+							if (Value && !InvestigateValue)
 							{
 								LeftCount++;
 							}
@@ -879,19 +879,19 @@ namespace BRIRETO
 							{
 								break;
 							}
-							InevestigateValue = Value;
+							InvestigateValue = Value;
 							X0--;
 						}
 					}
 					if (RightCount < 2)
 					{
 						RightCount = 0;
-						InevestigateValue = false;
+						InvestigateValue = false;
 						X1 = X;
 						while (X1 < pMatrix.Width)
 						{
 							Value = pMatrix.GetIndexPixel(X1, y);
-							if (Value && !InevestigateValue)
+							if (Value && !InvestigateValue)
 							{
 								RightCount++;
 							}
@@ -899,7 +899,7 @@ namespace BRIRETO
 							{
 								break;
 							}
-							InevestigateValue = Value;
+							InvestigateValue = Value;
 							X1++;
 						}
 					}
@@ -3185,7 +3185,7 @@ namespace BRIRETO
 			int Row;
 			int Orient;
 			int visual;
-			int CrowPixels;
+			int BarWidth;
 			foreach (System.Data.DataRowView rowView in mDataView)
 			{
 				Row = (int) rowView["RowNumber"];
@@ -3194,15 +3194,15 @@ namespace BRIRETO
 
 				if (Row == pRowNumber && Orient == pOrientation)
 				{
-					CrowPixels = (int) rowView["Width"];
+					BarWidth = (int) rowView["Width"];
 
 					visual = (int) rowView["Height"];
 
-					if (CrowPixels < Spacing)
+					if (BarWidth < Spacing)
 					{
 						if (visual > 0.3 * pHeight && visual < 1.3 * pHeight)
 						{
-							Spacing = CrowPixels;
+							Spacing = BarWidth;
 						}
 					}
 				}
